@@ -1,0 +1,11 @@
+namespace SollaRo.RazlClient.Contracts
+{
+    /// <summary>
+    /// Used when the connector reports NeedCredentials.
+    /// </summary>
+    public interface IRazlCredentials
+    {
+        string Username { get; }
+        string Password { get; }
+    }
+}

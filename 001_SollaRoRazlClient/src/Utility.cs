@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+#if NETFRAMEWORK
 using System.Windows;
+#endif
 
 namespace SollaRo.RazlClient
 {
@@ -14,12 +16,14 @@ namespace SollaRo.RazlClient
         internal static void ThrowIfOnUIThread()
         {
             // With no WPF Application, as in a PowerShell host, there is no UI thread to check.
+#if NETFRAMEWORK
             if (Application.Current == null) return;
             var dispathcer = Application.Current.Dispatcher;
             if (dispathcer != null && (dispathcer.CheckAccess()))
             {
                 throw new ApplicationException("Invalid operation on UI Thread");
             }
+#endif
         }
     }
 }

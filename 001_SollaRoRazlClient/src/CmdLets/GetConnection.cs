@@ -88,9 +88,9 @@ namespace SollaRo.RazlClient.CmdLets
                 var retVal = service.GetConnectorStatus();
                 WriteVerbose($"Razl Connector status: {retVal}");
 
-                // Any status other than Ok stops the pipeline, so no unusable connection object is
+                // Any status other than Ready stops the pipeline, so no unusable connection object is
                 // ever written.
-                if (retVal != ConnectorStatus.Ok)
+                if (retVal != ConnectorStatus.Ready)
                 {
                     ThrowTerminatingError(
                         new ErrorRecord(

@@ -38,7 +38,7 @@ namespace SollaRo.RazlClient.CmdLets
             WriteObject(new Models.FieldData
             {
                 Blob = field.Blob,
-                Id = FieldId,
+                FieldID = FieldId,
                 IsShared = field.IsShared,
                 IsUnversioned = field.IsUnversioned,
                 ValueBytes = field.ValueBytes

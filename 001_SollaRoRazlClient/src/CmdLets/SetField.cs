@@ -34,7 +34,7 @@ namespace SollaRo.RazlClient.CmdLets
                 FieldData == null ? null :
                 new Services.FieldData
                 {
-                    Id = FieldId,
+                    FieldID = FieldId,
                     ValueBytes = FieldData.ValueBytes
                 });
             WriteVerbose($"Set Field {FieldId} on item {ItemId}");

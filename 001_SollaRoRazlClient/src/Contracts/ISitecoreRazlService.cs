@@ -1,5 +1,6 @@
 using SollaRo.RazlClient.Models;
 using SollaRo.RazlClient.Services;
+using FieldData = SollaRo.RazlClient.Services.FieldData;
 using System;
 using System.Collections.Generic;
 using System.Net;

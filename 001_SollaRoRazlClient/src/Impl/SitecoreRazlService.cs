@@ -4,6 +4,7 @@ namespace SollaRo.RazlClient.Impl
     using SollaRo.RazlClient.Contracts;
     using SollaRo.RazlClient.Services;
     using SollaRo.RazlClient.Models;
+    using FieldData = SollaRo.RazlClient.Services.FieldData;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -23,9 +24,9 @@ namespace SollaRo.RazlClient.Impl
         private const string SERVICE_STREAMING = "RazlStream.axd";
         private const string SERVICE_STREAM_URL = "/_CMP/RazlStream.axd";
         private const string DLL_NAME = "SollaRo.Razl.Service.dll";
-        private const string DLL_DEPLOY_PATH = @"bin\SollaRo.Razl.Service.dll";
+        private const string DLL_DEPLOY_PATH = "bin/SollaRo.Razl.Service.dll";
         private const string PDB_NAME = "SollaRo.Razl.Service.pdb";
-        private const string PDB_DEPLOY_PATH = @"bin\SollaRo.Razl.Service.pdb";
+        private const string PDB_DEPLOY_PATH = "bin/SollaRo.Razl.Service.pdb";
         private const string WEB_CONFIG = "web.config";
 
         private EventHandler _cancelled;
@@ -71,8 +72,8 @@ namespace SollaRo.RazlClient.Impl
 
         /// <summary>
         /// Check the status of the connector.
-        ///   The status is cached on the class in the variable _cachedStatus; when the connector
-        ///   is not installed the cached status is returned without contacting the server.
+        ///   The status is cached on the class in the variable _cachedStatus; once the connector
+        ///   is ready the cached status is returned without contacting the server.
         ///   Otherwise the connector version is requested from the service. Failures are mapped
         ///   to a status: server not found, not installed, credentials needed, access denied,
         ///   deactivated or invalid access guid. The connector version is then compared with the
@@ -82,8 +83,8 @@ namespace SollaRo.RazlClient.Impl
         /// <returns>the status of the connector</returns>
         public ConnectorStatus GetConnectorStatus()
         {
-            //bypass any tests if not installed
-            if (this._cachedStatus == ConnectorStatus.NotInstalled)
+            //bypass any tests once the connector is known to be ready
+            if (this._cachedStatus == ConnectorStatus.Ready)
             {
                 return this._cachedStatus;
             }
@@ -529,8 +530,8 @@ namespace SollaRo.RazlClient.Impl
 
         public void RemoveConnector()
         {
-            // Marked not installed first so status checks stop contacting the server even if the
-            // deletes below fail partway.
+            // Marked not installed first, so the next status check asks the server again even if
+            // the deletes below fail partway.
             this._cachedStatus = ConnectorStatus.NotInstalled;
 
             try
@@ -562,8 +563,8 @@ namespace SollaRo.RazlClient.Impl
 
         public void InstallConnector(ICancelTracker cancelTracker)
         {
-            // The cached status stays NotInstalled after installing, so GetConnectorStatus reports
-            // NotInstalled until the status is changed elsewhere.
+            // The cached status is reset, so the next GetConnectorStatus asks the newly installed
+            // connector.
             this._cachedStatus = ConnectorStatus.NotInstalled;
 
             this._support.OnStatusChange(Strings.STATUS_Connection_InstallingConnector);
@@ -726,6 +727,7 @@ namespace SollaRo.RazlClient.Impl
                 // the copy.
                 File.SetAttributes(target, FileAttributes.Normal);
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
 
             File.Copy(source, target, true);
         }

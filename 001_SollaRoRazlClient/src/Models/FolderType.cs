@@ -5,6 +5,10 @@ namespace SollaRo.RazlClient.Models
     /// </summary>
     public enum FolderType
     {
+        /// <summary>
+        /// No part chosen: the default, which the Copy-RazlItemVersion cmdlet does not send.
+        /// </summary>
+        Final,
         All,
 
         Shared,

@@ -1,4 +1,4 @@
-namespace SollaRo.Razl.Services {
+namespace SollaRo.RazlClient.Services {
     using System.Runtime.Serialization;
     using System;
     
@@ -36,6 +36,14 @@ namespace SollaRo.Razl.Services {
             this.ValueBytes = System.Text.Encoding.UTF8.GetBytes(value);
           }
         }
+
+        /// <summary>
+        /// Where the field sits in its item: no language is shared, a language without a version
+        /// is unversioned. Filled by ItemDetailsEx.PopulateFieldVersionInfo or New-RazlField.
+        /// </summary>
+        public string Language { get; set; }
+
+        public int? Version { get; set; }
 
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false)]
         public string Name {

@@ -1,0 +1,41 @@
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.DependencyInjection;
+using SollaRo.Razl.Service;
+
+namespace Razl.Tests
+{
+    /// <summary>A stand-in connector server on 127.0.0.1 with a free port, serving a fresh web root.</summary>
+    public sealed class ConnectorServerFixture : IDisposable
+    {
+        private readonly WebApplication _app;
+
+        public string WebRoot { get; } = Directory.CreateTempSubdirectory("razl-webroot").FullName;
+        public string Url { get; }
+
+        public ConnectorServerFixture()
+        {
+            _app = ConnectorServer.Build(new[] { "--urls", "http://127.0.0.1:0", "--webroot", WebRoot });
+            _app.StartAsync().GetAwaiter().GetResult();
+            Url = _app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
+        }
+
+        /// <summary>Runs one command in a PowerShell runspace that imported the module, as a user would.</summary>
+        public static PSObject[] RunInPowerShell(string command, IDictionary<string, object> parameters)
+        {
+            var state = InitialSessionState.CreateDefault2();
+            state.ImportPSModule(Path.Combine(AppContext.BaseDirectory, "SollaRo.RazlClient.dll"));
+            using var powerShell = PowerShell.Create(state);
+            return powerShell.AddCommand(command).AddParameters((System.Collections.IDictionary)parameters).Invoke().ToArray();
+        }
+
+        public void Dispose()
+        {
+            _app.StopAsync().GetAwaiter().GetResult();
+            Directory.Delete(WebRoot, true);
+        }
+    }
+}

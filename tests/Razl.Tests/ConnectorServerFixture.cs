@@ -5,6 +5,8 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using SollaRo.Razl.Service;
+using SollaRo.RazlClient.Models;
+using Xunit;
 
 namespace Razl.Tests
 {
@@ -31,6 +33,16 @@ namespace Razl.Tests
             using var powerShell = PowerShell.Create(state);
             return powerShell.AddCommand(command).AddParameters((System.Collections.IDictionary)parameters).Invoke().ToArray();
         }
+
+        /// <summary>A connection made by Get-RazlConnection, which installs the connector into the web root.</summary>
+        public RazlConnection Connect(bool readOnly = false, bool withWebRoot = true, Guid? accessGuid = null)
+        {
+            var parameters = new Dictionary<string, object> { ["SitecoreWebUrl"] = Url, ["DatabaseName"] = "master", ["AccessGuid"] = accessGuid ?? AccessGuid, ["ReadOnly"] = readOnly };
+            if (withWebRoot) parameters["SitecoreServerRoot"] = WebRoot;
+            return (RazlConnection)Assert.Single(RunInPowerShell("Get-RazlConnection", parameters)).BaseObject;
+        }
+
+        public Guid AccessGuid { get; } = Guid.NewGuid();
 
         public void Dispose()
         {

@@ -22,8 +22,9 @@ namespace SollaRo.RazlClient.CmdLets
 
 		protected override void ExecuteCmdlet()
 		{
-			// Without From, the query starts at the current local time; To may stay null.
-			var xml = Connection.Service.GetHistory(Connection.DatabaseName, From ?? DateTime.Now, To, HistoryPeriod);
+			// Without To, the query ends at the current local time; without From, it covers one
+			// history period before that.
+			var xml = Connection.Service.GetHistory(Connection.DatabaseName, To ?? DateTime.Now, From, HistoryPeriod);
 			var doc = XDocument.Parse(xml);
 			// created, id and version are required: a missing attribute throws
 			// NullReferenceException and a malformed value throws a parse exception. The other
@@ -36,7 +37,7 @@ namespace SollaRo.RazlClient.CmdLets
 					Id = Guid.Parse(item.Attribute("id").Value),
 					Language = item.Attribute("language")?.Value,
 					Path = item.Attribute("path")?.Value,
-					Username = item.Attribute("username")?.Value,
+					Username = item.Attribute("userName")?.Value,
 					Version = int.Parse(item.Attribute("version").Value)
 				});
 

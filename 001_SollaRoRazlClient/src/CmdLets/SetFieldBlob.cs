@@ -73,6 +73,8 @@ namespace SollaRo.RazlClient.CmdLets
                     }
                 }
             }
+            // Getting the response completes the upload.
+            request.GetResponse().Dispose();
         }
     }
 }

@@ -58,9 +58,9 @@ namespace SollaRo.RazlClient.Contracts
         void InstallConnector(ICancelTracker cancelTracker);
         void SetAccessGuid(ICancelTracker cancelTracker);
         /// <summary>
-        /// A null "to" leaves the range open; the result is a string for the caller to parse.
+        /// A null "from" leaves the range open; the result is a string for the caller to parse.
         /// </summary>
-        string GetHistory(string database, DateTime from, DateTime? to, int historyEnginePeriod);
+        string GetHistory(string database, DateTime to, DateTime? from, int historyEnginePeriod);
         ServerInformation GetServerInformation();
         Guid[] GetItemPathIds(string databaseName, Guid itemId);
         /// <summary>

@@ -624,12 +624,12 @@ namespace SollaRo.RazlClient.Impl
             sw.WriteLine(Strings.Razl_ConnectorConfig, this.AccessGuid);
         }
 
-        public string GetHistory(string database, DateTime from, DateTime? to, int historyEnginePeriod)
+        public string GetHistory(string database, DateTime to, DateTime? from, int historyEnginePeriod)
         {
             string itemsXml = null;
 
             if (CallServiceAsyn(
-                    svc => svc.BeginGetHistory(this.AccessGuid, database, historyEnginePeriod, from.ToUniversalTime(), to?.ToUniversalTime(), null, null),
+                    svc => svc.BeginGetHistory(this.AccessGuid, database, historyEnginePeriod, to.ToUniversalTime(), from?.ToUniversalTime(), null, null),
                     (svc, result) => itemsXml = svc.EndGetHistory(result)))
             {
                 // Null here means cancelled; a completed call returns the XML string from the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SollaRo.Razl.Support.Utility;
+using static SollaRo.Razl.Support.Utility;
 using SollaRo.Razl.Support;
 using System.Reflection;
 

@@ -47,7 +47,7 @@ namespace SollaRo.RazlClient.Models
         public string Name { get; internal set; }
         public int ReadThreads { get; internal set; }
         public int WriteThreads { get; internal set; }
-        internal IRazlCredentials Credentials
+        public IRazlCredentials Credentials
         {
             get
             {

@@ -1,7 +1,7 @@
 using System;
 using SollaRo.RazlClient.Contracts;
 using SollaRo.Razl.Support;
-using SollaRo.Razl.Support.Utility;
+using static SollaRo.Razl.Support.Utility;
 
 namespace SollaRo.Razl.Cmdlet
 {

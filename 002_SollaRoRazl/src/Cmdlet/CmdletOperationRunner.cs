@@ -297,8 +297,8 @@ namespace SollaRo.Razl.Cmdlet
         }
 
         /// <summary>
-        /// Left and right are swapped between the view-model states and the returned states; any
-        /// value with no case maps to Unknown.
+        /// The left side is the source and the right side the target; any value with no case maps
+        /// to Unknown.
         /// </summary>
         private CompareState TranslateCompareState(Razl.ViewModel.ItemCompareState compareState)
         {
@@ -307,19 +307,19 @@ namespace SollaRo.Razl.Cmdlet
                 case Razl.ViewModel.ItemCompareState.Unknown:
                     return CompareState.Unknown;
                 case Razl.ViewModel.ItemCompareState.LeftDisconnected:
-                    return CompareState.DisconnectedRight;
+                    return CompareState.SourceDisconnected;
                 case Razl.ViewModel.ItemCompareState.RightDisconnected:
-                    return CompareState.DisconnectedLeft;
+                    return CompareState.TargetDisconnected;
                 case Razl.ViewModel.ItemCompareState.LeftMissing:
-                    return CompareState.RightMissing;
+                    return CompareState.SourceMissing;
                 case Razl.ViewModel.ItemCompareState.RightMissing:
-                    return CompareState.LeftMissing;
+                    return CompareState.TargetMissing;
                 case Razl.ViewModel.ItemCompareState.Same:
                     return CompareState.Same;
                 case Razl.ViewModel.ItemCompareState.MovedOnRight:
-                    return CompareState.MovedOnLeft;
+                    return CompareState.MovedOnTarget;
                 case Razl.ViewModel.ItemCompareState.MovedOnLeft:
-                    return CompareState.MovedOnRight;
+                    return CompareState.MovedOnSource;
                 case Razl.ViewModel.ItemCompareState.Different:
                     return CompareState.Different;
                 default:

@@ -1,6 +1,6 @@
 using System;
 using SollaRo.RazlClient.Contracts;
-using SollaRo.Razl.Support.Utility;
+using static SollaRo.Razl.Support.Utility;
 
 namespace SollaRo.Razl.CommandLine
 {

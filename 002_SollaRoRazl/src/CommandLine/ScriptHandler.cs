@@ -6,6 +6,7 @@ using SollaRo.Razl.Support;
 using SollaRo.Razl.Properties;
 using System.Net;
 using SollaRo.Razl.CommandLine.CommandParsers;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.CommandLine
 {
@@ -50,11 +51,11 @@ namespace SollaRo.Razl.CommandLine
 
 		private void SetupLogging()
 		{
-			if (Settings.Default.Razl != null
-				&& Settings.Default.Razl.LoggingSettings != null && !string.IsNullOrEmpty(Settings.Default.Razl.LoggingSettings.LogFolder))
+			if (Properties.Settings.Default.Razl != null
+				&& Properties.Settings.Default.Razl.LoggingSettings != null && !string.IsNullOrEmpty(Properties.Settings.Default.Razl.LoggingSettings.LogFolder))
 			{
-				Utility.ConfigureFileLogger(Settings.Default.Razl.LoggingSettings.LogFolder,
-				                            Settings.Default.Razl.LoggingSettings.CreateNewLogAtStart);
+				Utility.ConfigureFileLogger(Properties.Settings.Default.Razl.LoggingSettings.LogFolder,
+				                            Properties.Settings.Default.Razl.LoggingSettings.CreateNewLogAtStart);
 			}
 		}
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient;
+using SollaRo.RazlClient.Contracts;
 
 namespace SollaRo.Razl.CommandLine
 {
@@ -30,6 +32,10 @@ namespace SollaRo.Razl.CommandLine
 		public string Preset { get; set; }
 		public int ReadThreads { get; set; }
 		public int WriteThreads { get; set; }
+		/// <summary>
+		/// Set only by the cmdlets, from the connection that Get-RazlConnection made.
+		/// </summary>
+		public IRazlCredentials Credentials { get; set; }
 
 		public void Validate()
 		{

@@ -9,6 +9,8 @@ using System.Windows.Threading;
 using SollaRo.Razl.Domain.Sitecore;
 using SollaRo.Razl.Models;
 using System.Windows;
+using SollaRo.RazlClient.Services;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.CompareEngine
 {

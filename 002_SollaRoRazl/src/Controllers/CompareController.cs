@@ -11,6 +11,7 @@ using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Operations;
 using System.ServiceModel;
 using System.Windows.Threading;
+using SollaRo.RazlClient.Services;
 using static SollaRo.Razl.Support.Utility;
 
 namespace SollaRo.Razl.Controllers

@@ -15,11 +15,11 @@
     using System.Windows;
     using System.Windows.Threading;
     using System.Xml.Linq;
-    using Sitecore.Utils;
 
 namespace SollaRo.Razl.Controllers
 {
     using Models;
+    using SollaRo.RazlClient.Services;
 
     public partial class RazlController : IGuidResolver
 	{

@@ -17,12 +17,14 @@ using SollaRo.Razl.Services;
 using SollaRo.Razl.Settings;
 using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Support;
+using Razl;
 using static SollaRo.Razl.Support.Utility;
 using SollaRo.Razl.Properties;
 using SollaRo.Razl.Windows;
 using System.IO;
 using System.Net;
 using System.Windows.Threading;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Controllers
 {

@@ -16,6 +16,8 @@ using SollaRo.Razl.Services;
 using SollaRo.Razl.Settings;
 using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
+using SollaRo.RazlClient.Services;
+using SollaRo.RazlClient;
 using Action = System.Action;
 using MessageBox = System.Windows.MessageBox;
 

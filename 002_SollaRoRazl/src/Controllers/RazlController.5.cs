@@ -11,18 +11,14 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using SollaRo.Controls.FieldEditor.Contracts;
-using SollaRo.Razl.Commands.Item;
 using SollaRo.Razl.CompareEngine;
-using SollaRo.Razl.Controls.Trees;
 using SollaRo.Razl.Domain.Sitecore;
-using SollaRo.Razl.LanguageProviders;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Operations;
 using SollaRo.Razl.Services;
-using SollaRo.Razl.Support.Infrastructure;
-using SollaRo.Razl.Support.Sitecore;
 using SollaRo.Razl.ViewModel;
 using log4net;
+using SollaRo.RazlClient.Services;
 
 
 namespace SollaRo.Razl.Controllers

@@ -7,22 +7,17 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using SollaRo.Controls.FieldEditor.Contracts;
-using SollaRo.Controls.ModalDialog;
 using SollaRo.Razl.Domain.Sitecore;
 using SollaRo.Razl.Models;
-using SollaRo.Razl.Models.Serialization;
 using SollaRo.Razl.Operations;
-using SollaRo.Razl.Operations.Exceptions;
 using SollaRo.Razl.Properties;
 using SollaRo.Razl.Services;
-using SollaRo.Razl.View;
 using SollaRo.Razl.ViewModel;
 using log4net.Core;
 using Microsoft.Win32;
-using SplitPaneDemo.Controls.VisualTree;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using SollaRo.Razl.Services.Exceptions;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Controllers
 {
@@ -63,11 +58,11 @@ namespace SollaRo.Razl.Controllers
 							// folder is removed from the ignore list and a shown one is added.
 							if (folder.Ignored)
 							{
-								Settings.Default.Razl.CompareIgnoreLanguages.Remove(folder.LanguageName);
+								Properties.Settings.Default.Razl.CompareIgnoreLanguages.Remove(folder.LanguageName);
 							}
 							else
 							{
-								Settings.Default.Razl.CompareIgnoreLanguages.Add(folder.LanguageName);
+								Properties.Settings.Default.Razl.CompareIgnoreLanguages.Add(folder.LanguageName);
 							}
 
 							this.OnItemFilterUpdated();
@@ -75,20 +70,20 @@ namespace SollaRo.Razl.Controllers
 							// Save raises SettingsSaving, which runs every updateFilter handler
 							// and rewrites Ignored from the edited list, so the list must be
 							// changed before this call.
-							Settings.Default.Save();
+							Properties.Settings.Default.Save();
 						}
 					};
 
 					languageFolder.AddOperation += AddOperation;
 					SettingsSavingEventHandler updateFilter = (sender, args) =>
 					{
-						languageFolder.Ignored = Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
+						languageFolder.Ignored = Properties.Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
 					};
 
 					// Applies the saved ignore list at once; the subscription below re-applies it
 					// on every later save.
 					updateFilter(null, null);
-					Settings.Default.SettingsSaving += updateFilter;
+					Properties.Settings.Default.SettingsSaving += updateFilter;
 
 					fieldsFolder.Items.Add(languageFolder);
 					// Keyed by language id alone, so a later call with the same dictionary reuses
@@ -121,11 +116,11 @@ namespace SollaRo.Razl.Controllers
 						unversionedFolder.AddOperation += AddOperation;
 						SettingsSavingEventHandler updateFilter = (sender, args) =>
 						{
-							unversionedFolder.Ignored = Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
+							unversionedFolder.Ignored = Properties.Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
 						};
 
 						updateFilter(null, null);
-						Settings.Default.SettingsSaving += updateFilter;
+						Properties.Settings.Default.SettingsSaving += updateFilter;
 
 						languageFolder.Items.Add(unversionedFolder);
 						fieldFolderMatcher.Add(unversionedFolderKey, unversionedFolder);
@@ -179,27 +174,27 @@ namespace SollaRo.Razl.Controllers
 
 									if (folder.Ignored)
 									{
-										Settings.Default.Razl.CompareIgnoreLanguages.Remove(folder.LanguageName);
+										Properties.Settings.Default.Razl.CompareIgnoreLanguages.Remove(folder.LanguageName);
 									}
 									else
 									{
-										Settings.Default.Razl.CompareIgnoreLanguages.Add(folder.LanguageName);
+										Properties.Settings.Default.Razl.CompareIgnoreLanguages.Add(folder.LanguageName);
 									}
 
 									OnItemFilterUpdated();
 
-									Settings.Default.Save();
+									Properties.Settings.Default.Save();
 								}
 							};
 
 							versionedFolder.AddOperation += AddOperation;
 							SettingsSavingEventHandler updateFilter = (sender, args) =>
 							{
-								versionedFolder.Ignored = Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
+								versionedFolder.Ignored = Properties.Settings.Default.Razl.CompareIgnoreLanguages.Contains(languageFolder.LanguageName);
 							};
 
 							updateFilter(null, null);
-							Settings.Default.SettingsSaving += updateFilter;
+							Properties.Settings.Default.SettingsSaving += updateFilter;
 
 							languageFolder.Items.Add(versionedFolder);
 
@@ -278,16 +273,16 @@ namespace SollaRo.Razl.Controllers
 
                                 if (updatedField.IgnoredField)
                                 {
-                                    Settings.Default.Razl.CompareIgnoreFields.Remove(fieldName);
+                                    Properties.Settings.Default.Razl.CompareIgnoreFields.Remove(fieldName);
                                 }
                                 else
                                 {
-                                    Settings.Default.Razl.CompareIgnoreFields.Add(fieldName);
+                                    Properties.Settings.Default.Razl.CompareIgnoreFields.Add(fieldName);
                                 }
 
                                 this.OnItemFilterUpdated();
 
-                                Settings.Default.Save();
+                                Properties.Settings.Default.Save();
                             }
                         };
 
@@ -310,11 +305,11 @@ namespace SollaRo.Razl.Controllers
 
                         SettingsSavingEventHandler updateFilter = (sender, args) =>
                         {
-                            field.IgnoredField = Settings.Default.Razl.CompareIgnoreFields.Contains(fieldElement.Name);
+                            field.IgnoredField = Properties.Settings.Default.Razl.CompareIgnoreFields.Contains(fieldElement.Name);
                         };
 
                         updateFilter(null, null);
-                        Settings.Default.SettingsSaving += updateFilter;
+                        Properties.Settings.Default.SettingsSaving += updateFilter;
                     }
 
                     var fieldText = fieldElement.Value;

@@ -6,25 +6,21 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using SollaRo.Controls.FieldEditor.Contracts;
 using SollaRo.Razl.Domain.Sitecore;
-using SollaRo.Razl.Exceptions;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Operations;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Settings;
 using SollaRo.Razl.Support;
-using SollaRo.Razl.UserControls;
 using SollaRo.Razl.ViewModel;
-using SollaRo.Razl.ViewModel.Extensions;
 using System;
 using System.Diagnostics;
 using Microsoft.Win32;
 using SollaRo.Razl.CommandLine;
 using System.Windows.Threading;
 using System.Collections;
-using SollaRo.Razl.Reports.Observers;
-using SollaRo.Razl.Reports.Items;
 using System.Collections.Concurrent;
 using Ionic.Zip;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Controllers
 {

@@ -12,26 +12,21 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using Hedgehog.Licensing.Client;
 using SollaRo.Controls.FieldEditor.Contracts;
 using SollaRo.Razl.CompareEngine;
 using SollaRo.Razl.Domain.Sitecore;
-using SollaRo.Razl.Domain.Sitecore.Api;
-using SollaRo.Razl.Domain.Sitecore.Api.Builders;
-using SollaRo.Razl.Domain.Sitecore.Api.Requests;
 using SollaRo.Razl.Logging;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Settings;
 using SollaRo.Razl.Support;
-using SollaRo.Razl.Support.Utility;
+using static SollaRo.Razl.Support.Utility;
 using SollaRo.Razl.ViewModel;
-using Log4NetLoggingAdapter;
 using Ionic.Zip;
 using System.Windows.Controls;
 using System.ServiceModel;
-using SollaRo.Razl.Domain.Sitecore.Api.Responses;
 using System.Reflection.Emit;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Controllers
 {

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using SollaRo.Razl.Domain;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient.Services;
 
 
 namespace SollaRo.Razl.Models

@@ -13,6 +13,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Threading;
+using SollaRo.RazlClient.Services;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.Operations
 {

@@ -8,6 +8,8 @@ using SollaRo.Razl.ViewModel;
 using log4net;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
+using SollaRo.RazlClient;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Operations {
     /// <summary>

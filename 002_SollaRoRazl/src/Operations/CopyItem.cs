@@ -9,6 +9,8 @@ using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
+using SollaRo.RazlClient;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Operations {
     /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Operations {
     /// <summary>

@@ -11,6 +11,8 @@ using SollaRo.Razl.ViewModel;
 using System.Collections;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
+using SollaRo.RazlClient;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Operations {
     /// <summary>

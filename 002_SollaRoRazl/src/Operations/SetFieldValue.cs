@@ -8,6 +8,8 @@ using SollaRo.Razl.Properties;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
+using SollaRo.RazlClient;
+using SollaRo.RazlClient.Services;
 using EnvUtility = SollaRo.Razl.Support.Utility;
 
 namespace SollaRo.Razl.Operations
@@ -109,10 +111,10 @@ namespace SollaRo.Razl.Operations
 							return;
 						// The same setting is used for connect and read/write timeouts on both
 						// requests. These properties take milliseconds.
-						read.Timeout = Settings.Default.Razl.Timeout;
-						read.ReadWriteTimeout = Settings.Default.Razl.Timeout;
-						write.Timeout = Settings.Default.Razl.Timeout;
-						write.ReadWriteTimeout = Settings.Default.Razl.Timeout;
+						read.Timeout = Properties.Settings.Default.Razl.Timeout;
+						read.ReadWriteTimeout = Properties.Settings.Default.Razl.Timeout;
+						write.Timeout = Properties.Settings.Default.Razl.Timeout;
+						write.ReadWriteTimeout = Properties.Settings.Default.Razl.Timeout;
 						using (var input = read.GetResponse())
 						{
 							// A response length of -1 means unknown. In that case the upload

@@ -5,6 +5,7 @@ using SollaRo.Razl.Properties;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.Operations
 {

@@ -2,6 +2,7 @@ namespace SollaRo.Razl.Services
 {
 	using System;
 	using System.Xml.Serialization;
+	using SollaRo.RazlClient.Services;
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 	[System.ServiceModel.ServiceContractAttribute(Namespace = "http://melmeto.com/", ConfigurationName = "Services.RazlServiceSoap")]

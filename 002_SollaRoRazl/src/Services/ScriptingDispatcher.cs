@@ -1,4 +1,3 @@
-using SollaRo.Razl.Services.JavaScriptExtensions;
 using System;
 using System.Windows;
 using System.Windows.Threading;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 
 namespace SollaRo.Razl.Support
 {
@@ -38,9 +40,9 @@ namespace SollaRo.Razl.Support
     /// Gets the managed value.
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    /// <param name="propertyName">Name of the property.</param>
+    /// <param name="propertyName">Name of the property; the calling property's own name when left out.</param>
     /// <returns></returns>
-    protected T GetManagedValue<T>(string propertyName)
+    protected T GetManagedValue<T>([CallerMemberName] string propertyName = null)
     {
       if(managedFields == null)
       {
@@ -64,6 +66,7 @@ namespace SollaRo.Razl.Support
     /// <param name="propertyName">The property name.</param>
     /// <param name="value">The value.</param>
     /// <returns>True if the value changed, otherwise false</returns>
+    [OverloadResolutionPriority(1)]
     protected bool SetManagedValue<T>(string propertyName, T value)
     {
       var thisObj = this;
@@ -89,6 +92,36 @@ namespace SollaRo.Razl.Support
       OnPropertyChanged(propertyName);
       OnManagedValueChanged(propertyName);
       return true;
+    }
+
+    /// <summary>
+    /// Gets the managed value of the property that the expression names, as in () => Name.
+    /// </summary>
+    protected T GetManagedValue<T>(Expression<Func<T>> property)
+    {
+      return GetManagedValue<T>(PropertyName(property));
+    }
+
+    /// <summary>
+    /// Sets the managed value of the calling property. A call with a name and a string value
+    /// takes the named form above.
+    /// </summary>
+    protected bool SetManagedValue<T>(T value, [CallerMemberName] string propertyName = null)
+    {
+      return SetManagedValue(propertyName, value);
+    }
+
+    /// <summary>
+    /// Sets the managed value of the property that the expression names, as in () => Name.
+    /// </summary>
+    protected bool SetManagedValue<T>(Expression<Func<T>> property, T value)
+    {
+      return SetManagedValue(PropertyName(property), value);
+    }
+
+    private static string PropertyName<T>(Expression<Func<T>> property)
+    {
+      return ((MemberExpression)property.Body).Member.Name;
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-using SollaRo.Controls.Support;
+using SollaRo.Razl.Support;
 
 namespace SollaRo.Razl.ViewModel
 {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.ViewModel
 {

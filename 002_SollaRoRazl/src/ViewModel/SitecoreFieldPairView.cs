@@ -199,26 +199,26 @@ namespace SollaRo.Razl.ViewModel
 
 			// A zero width or height means no size has been stored yet, so the dialog is centred
 			// on the main window.
-			if (Settings.Default.FieldEditorWidth == 0 || Settings.Default.FieldEditorHeight == 0)
+			if (Properties.Settings.Default.FieldEditorWidth == 0 || Properties.Settings.Default.FieldEditorHeight == 0)
 			{
 				dialog.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 			}
 			else
 			{
-				dialog.Top = Settings.Default.FieldEditorTop;
-				dialog.Left = Settings.Default.FieldEditorLeft;
-				dialog.Width = Settings.Default.FieldEditorWidth;
-				dialog.Height = Settings.Default.FieldEditorHeight;
+				dialog.Top = Properties.Settings.Default.FieldEditorTop;
+				dialog.Left = Properties.Settings.Default.FieldEditorLeft;
+				dialog.Width = Properties.Settings.Default.FieldEditorWidth;
+				dialog.Height = Properties.Settings.Default.FieldEditorHeight;
 			}
 
 			var result = dialog.ShowDialog();
 
 			// The geometry is stored whether the dialog was accepted or cancelled, so a cancelled
 			// dialog still keeps its size.
-			Settings.Default.FieldEditorTop = dialog.Top;
-			Settings.Default.FieldEditorLeft = dialog.Left;
-			Settings.Default.FieldEditorWidth = dialog.ActualWidth;
-			Settings.Default.FieldEditorHeight = dialog.ActualHeight;
+			Properties.Settings.Default.FieldEditorTop = dialog.Top;
+			Properties.Settings.Default.FieldEditorLeft = dialog.Left;
+			Properties.Settings.Default.FieldEditorWidth = dialog.ActualWidth;
+			Properties.Settings.Default.FieldEditorHeight = dialog.ActualHeight;
 
 			// ShowDialog returns a nullable bool; only an explicit true applies the edits.
 			if (result != null && result.Value)

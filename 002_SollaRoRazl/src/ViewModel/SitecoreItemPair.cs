@@ -3,6 +3,7 @@ using System.Windows.Media.Imaging;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.ViewModel
 {

@@ -12,10 +12,10 @@ namespace SollaRo.Razl.ViewModel
     using System.Windows.Controls;
 
     using System.Diagnostics;
-    using SollaRo.Razl.Repositories;
     using System.Linq;
 
     using log4net;
+    using SollaRo.RazlClient.Services;
 
     [DebuggerDisplay( "LeftName: {LeftName} RightName: {RightName} CompareState: {CompareState}" )]
     public class SitecoreItemPairView : SitecoreItemPair, ISplittableTreeItem, ISitecoreItem

@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using System;
 using System.Linq;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.CommandLine.CommandParsers
 {

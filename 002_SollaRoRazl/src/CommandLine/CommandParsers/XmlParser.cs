@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient;
 
 namespace SollaRo.Razl.CommandLine.CommandParsers
 {

@@ -1,8 +1,9 @@
 using SollaRo.Razl.Domain.Sitecore;
 using SollaRo.Razl.DomainImpl.Sitecore;
+using SollaRo.Razl.Models;
 using SollaRo.Razl.Operations;
 using SollaRo.Razl.Services;
-using SollaRo.Razl.Support.Utility;
+using SollaRo.Razl.Support;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,7 +70,7 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
 
                 // The connector is initialised before it is cached and before any install, because
                 // InstallConnector runs on this same connector.
-                conn.InitConnector(connection.Url, connection.Path, connection.AccessGuid, connection.ReadOnly);
+                conn.InitConnector(connection.Url, connection.Path, connection.AccessGuid, connection.ReadOnly, connection.Credentials);
 
                 _connectionsCache.Add(connection, conn);
 

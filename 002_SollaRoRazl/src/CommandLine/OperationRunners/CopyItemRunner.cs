@@ -4,7 +4,6 @@ using SollaRo.Razl.Operations;
 using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Services;
 using System;
-using SollaRo.Razl.Domain.Eventing;
 
 namespace SollaRo.Razl.CommandLine.OperationRunners
 {

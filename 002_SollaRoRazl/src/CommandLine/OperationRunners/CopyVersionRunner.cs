@@ -1,10 +1,11 @@
 using SollaRo.Razl.Domain.Sitecore;
 using SollaRo.Razl.Operations;
-using SollaRo.Razl.Support.Utility;
+using SollaRo.Razl.Support;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.ViewModel;
 using System;
 using System.Linq;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.CommandLine.OperationRunners
 {

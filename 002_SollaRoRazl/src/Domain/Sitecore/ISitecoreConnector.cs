@@ -2,8 +2,10 @@ using System;
 using System.Net;
 using System.Collections.Generic;
 using SollaRo.Razl.Models;
+using SollaRo.RazlClient.Contracts;
 using SollaRo.Razl.ViewModel;
 using SollaRo.Razl.Services;
+using SollaRo.RazlClient.Services;
 
 namespace SollaRo.Razl.Domain.Sitecore
 {
@@ -36,6 +38,10 @@ namespace SollaRo.Razl.Domain.Sitecore
         /// settings.
         /// </summary>
         void InitConnector(string webServerUrl, string webServerRoot, Guid accessGuid, bool isReadOnly);
+        /// <summary>
+        /// As above, calling the server with the given user where one is given.
+        /// </summary>
+        void InitConnector(string webServerUrl, string webServerRoot, Guid accessGuid, bool isReadOnly, IRazlCredentials credentials);
         void InstallConnector();
 		void RemoveConnector();
 		ConnectorStatus GetConnectorStatus();

@@ -17,6 +17,10 @@ using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
 using Ionic.Zip;
+using SollaRo.RazlClient.Services;
+using SollaRo.RazlClient;
+using IRazlCredentials = SollaRo.RazlClient.Contracts.IRazlCredentials;
+using XmlHelper = SollaRo.Razl.Support.XmlHelper;
 
 namespace SollaRo.Razl.DomainImpl.Sitecore
 {
@@ -61,6 +65,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		private ConnectorStatus _cachedStatus = ConnectorStatus.NotInstalled;
 		private bool _accessGuidReset;
 		private Guid _accessGuid;
+		private IRazlCredentials _credentials;
 		private EventHandler _cancelled;
 
 		public SitecoreConnectorImpl(CancelManager cancelManager, IThreadDispatcher dispatcher)
@@ -82,6 +87,12 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			WebServerUrl = webServerUrl;
 			_accessGuid = accessGuid;
 			ReadOnlyConnection = isReadOnly;
+		}
+
+		public void InitConnector(string webServerUrl, string webServerRoot, Guid accessGuid, bool isReadOnly, IRazlCredentials credentials)
+		{
+			InitConnector(webServerUrl, webServerRoot, accessGuid, isReadOnly);
+			_credentials = credentials;
 		}
 
 		public void InstallConnector()
@@ -321,7 +332,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			string itemsXml = null;
 			
 			var result = CallServiceAsyn(
-				s => s.BeginGetHistory(_accessGuid, database, Settings.Default.Razl.HistoryEnginePeriod, from.ToUniversalTime(), to.HasValue ? to.Value.ToUniversalTime() : (DateTime?) null, null, null),
+				s => s.BeginGetHistory(_accessGuid, database, Properties.Settings.Default.Razl.HistoryEnginePeriod, from.ToUniversalTime(), to.HasValue ? to.Value.ToUniversalTime() : (DateTime?) null, null, null),
 				(s, r) => itemsXml = s.EndGetHistory(r));
 
 			if (result)
@@ -871,15 +882,27 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		private RazlServiceSoapClient GetService()
 		{
-            var svc = new RazlServiceSoapClient("RazlServiceSoap", WebServerUrl + SERVICE_URL);
+			// The binding comes from Razl.exe.config beside this assembly, as the cmdlet module builds
+			// it, so a host with a configuration of its own (PowerShell) gets the same one.
+			var configPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Razl.exe.config");
+			var channelFactory = new CustomConfigChannelFactory<RazlServiceSoapChannel>(configPath, new Uri(WebServerUrl + SERVICE_URL));
+			var svc = new RazlServiceSoapClient(channelFactory.Endpoint.Binding, channelFactory.Endpoint.Address);
+			var binding = (BasicHttpBinding)svc.Endpoint.Binding;
 
 			// For https the binding is switched to transport security with Windows credentials.
-			// For http the configured binding is used unchanged.
+			// For http the configured binding is used unchanged, unless a user is given.
 			if (WebServerUrl.ToLower().StartsWith("https"))
 			{
-				var binding = (BasicHttpBinding)svc.Endpoint.Binding;
 				binding.Security.Mode = BasicHttpSecurityMode.Transport;
 				binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
+			}
+
+			if (_credentials != null && !string.IsNullOrEmpty(_credentials.Username))
+			{
+				if (binding.Security.Mode == BasicHttpSecurityMode.None)
+					binding.Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+				binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
+				svc.ClientCredentials.Windows.ClientCredential = new NetworkCredential(_credentials.Username, _credentials.Password);
 			}
 
 			return svc;

@@ -6,6 +6,7 @@ using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
 using SollaRo.RazlClient;
+using SollaRo.RazlClient.Contracts;
 
 namespace SollaRo.Razl.CompareEngine
 {
@@ -28,7 +29,7 @@ namespace SollaRo.Razl.CompareEngine
             public Guid ParentId { get; set; }
             public string Name { get; set; }
             public string Path { get; set; }
-            public uint ItemCrc { get; set; }
+            public uint? ItemCrc { get; set; }
             public Guid TemplateId { get; set; }
         }
 
@@ -42,9 +43,19 @@ namespace SollaRo.Razl.CompareEngine
         private CancelManager _cancelManager;
         private int _itemCompareCount = 0;
 
+        private readonly IOperationLogger _logger;
+
         public DeepCompareEngine(CancelManager cancelManager)
         {
             _cancelManager = cancelManager;
+        }
+
+        /// <summary>
+        /// As above, also telling the logger (a cmdlet's) which items the walks descend into.
+        /// </summary>
+        public DeepCompareEngine(CancelManager cancelManager, IOperationLogger logger) : this(cancelManager)
+        {
+            _logger = logger;
         }
 
         /// <summary>
@@ -84,9 +95,9 @@ namespace SollaRo.Razl.CompareEngine
                 // Both threads have joined, so no lock is needed here.
                 foreach (var foundItemDetail in _foundCompareItemDetails)
                 {
-                    // An entry recorded by the left walk is reported as DifferentInRightSideOnly,
-                    // and one recorded by the right walk as DifferentInLeftSideOnly.
-                    OnDifferenceFound(foundItemDetail.Key, foundItemDetail.Value.Path, foundItemDetail.Value.Side == Side.Left ? ItemCompareState.DifferentInRightSideOnly : ItemCompareState.DifferentInLeftSideOnly);
+                    // An entry recorded only by the left walk is missing on the right, and one
+                    // recorded only by the right walk is missing on the left.
+                    OnDifferenceFound(foundItemDetail.Key, foundItemDetail.Value.Path, foundItemDetail.Value.Side == Side.Left ? ItemCompareState.RightMissing : ItemCompareState.LeftMissing);
                 }
             }
         }
@@ -160,6 +171,7 @@ namespace SollaRo.Razl.CompareEngine
                 if (item.HasChildren)
                 {
                     Utility.Log.InfoFormat("Descending into {0} on {1}", item.Path, side);
+                    _logger?.VerboseFormat("Descending into {0} on {1}", item.Path, side);
                     CompareChildItemDetails(item.Id, side, connector, database);
                 }
             }

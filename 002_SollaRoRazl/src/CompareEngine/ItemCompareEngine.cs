@@ -212,12 +212,12 @@ namespace SollaRo.Razl.CompareEngine
 				if (this._leftConnection == null || this._rightConnection == null) return;
 
 				var leftStatus = this._leftConnection.GetConnectorStatus();
-				// Any status other than OK skips the item without a message and leaves it Unknown,
+				// Any status other than Ready skips the item without a message and leaves it Unknown,
 				// so a later request can retry it.
-				if (leftStatus == ConnectorStatus.Deactivated || leftStatus != ConnectorStatus.OK) return;
+				if (leftStatus == ConnectorStatus.Deactivated || leftStatus != ConnectorStatus.Ready) return;
 
 				var rightStatus = this._rightConnection.GetConnectorStatus();
-				if (rightStatus == ConnectorStatus.Deactivated || rightStatus != ConnectorStatus.OK) return;
+				if (rightStatus == ConnectorStatus.Deactivated || rightStatus != ConnectorStatus.Ready) return;
 
 
 				OnStatusChange(Strings.STATUS_ItemCompare_ComparingItem.Formatted(item.LeftPath));
@@ -308,7 +308,7 @@ namespace SollaRo.Razl.CompareEngine
 				}
 				if (item.RightParentId != item.LeftParentId)
 				{
-					item.CompareState = item.PrimarySide == Side.Left ? ItemCompareState.LeftDifferentParent : ItemCompareState.RightDifferentParent;
+					item.CompareState = item.PrimarySide == Side.Left ? ItemCompareState.MovedOnLeft : ItemCompareState.MovedOnRight;
 					return;
 				}
 				if (item.LeftCrc != item.RightCrc ||
@@ -366,7 +366,7 @@ namespace SollaRo.Razl.CompareEngine
             if (leftItemDetails.Properties.ParentId != rightItemDetails.Properties.ParentId)
             {
                 _dispatcher.ViewDispatch(() => item.CompareState = 
-					side == Side.Left ? ItemCompareState.LeftDifferentParent : ItemCompareState.RightDifferentParent
+					side == Side.Left ? ItemCompareState.MovedOnLeft : ItemCompareState.MovedOnRight
 					, DispatcherPriority.ApplicationIdle);
                 return;
             }
@@ -456,7 +456,7 @@ namespace SollaRo.Razl.CompareEngine
 
 				_dispatcher.ViewDispatch(() =>
 				{
-					item.CompareState =  item.PrimarySide == Side.Left ? ItemCompareState.LeftDifferentParent : ItemCompareState.RightDifferentParent;
+					item.CompareState =  item.PrimarySide == Side.Left ? ItemCompareState.MovedOnLeft : ItemCompareState.MovedOnRight;
 					item.NewerItemSide = GetNewerItemSideState(leftItemDetails, rightItemDetails);
 				}, DispatcherPriority.ApplicationIdle);
                 return;

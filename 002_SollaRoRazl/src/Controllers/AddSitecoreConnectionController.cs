@@ -309,7 +309,7 @@ namespace SollaRo.Razl.Controllers
 					else
 					{
 						var status = connector.GetConnectorStatus();
-						if (status != ConnectorStatus.OK)
+						if (status != ConnectorStatus.Ready)
 						{
 							if (status == ConnectorStatus.NotInstalled)
 							{

@@ -270,7 +270,7 @@ namespace SollaRo.Razl.Controllers
                             }
 
                             // calling an API will force the connector to load its config
-                            if (connector.GetConnectorStatus() == SitecoreConnectionStatus.Ready)
+                            if (connector.GetConnectorStatus() == ConnectorStatus.Ready)
                             {
                                 // The result is discarded; the call is made for its side effect. A
                                 // guid of Guid.Empty is passed as the item id.
@@ -359,7 +359,7 @@ namespace SollaRo.Razl.Controllers
 
                 if (connector != null)
                 {
-                    if (connector.GetConnectorStatus() == SitecoreConnectionStatus.Ready)
+                    if (connector.GetConnectorStatus() == ConnectorStatus.Ready)
                     {
                         var dbs = connector.GetDatabases();
 

@@ -20,6 +20,7 @@ namespace SollaRo.Razl.Controllers
 {
     using Models;
     using SollaRo.RazlClient.Services;
+    using SollaRo.Razl.Extensions;
 
     public partial class RazlController : IGuidResolver
 	{
@@ -356,7 +357,7 @@ namespace SollaRo.Razl.Controllers
 					    // This overwrites any state the compare engine set; its result only
 					    // decided whether the entry is skipped.
 					    if (historyItem.Action == "Deleted")
-						    historyItem.CompareState = side == Side.Right ? ItemCompareState.Added : ItemCompareState.Deleted;
+						    historyItem.CompareState = side == Side.Right ? ItemCompareState.RightMissing : ItemCompareState.LeftMissing;
 					    else
 						    historyItem.CompareState = ItemCompareState.Different;
 					}
@@ -366,9 +367,9 @@ namespace SollaRo.Razl.Controllers
 						// there is nothing to list.
 						if (historyItem.Action == "Deleted")
 							continue;
-						// States are from the left side's view: present only on the left is Added,
-						// present only on the right is Deleted.
-						historyItem.CompareState = side == Side.Left ? ItemCompareState.Added : ItemCompareState.Deleted;
+						// Present only on the left is missing on the right, and present only on the
+						// right is missing on the left.
+						historyItem.CompareState = side == Side.Left ? ItemCompareState.RightMissing : ItemCompareState.LeftMissing;
 					}
 
 					historyItems.Add(historyItem);

@@ -210,10 +210,10 @@ namespace SollaRo.Razl.Controllers
                                             return;
 
                                         // Waits at most 3000 × 100 ms, about 300 seconds, for the
-                                        // opened pair to leave ItemCompareState.None, so
+                                        // opened pair to leave ItemCompareState.Unknown, so
                                         // OpenComplete sees a compared item. The wait ends early
                                         // on cancel, and after a timeout OpenComplete still runs.
-                                        for (int i = 3000; toOpen.Target.ItemViewPair.CompareState == ItemCompareState.None && i > 0 && !cTracker; i--)
+                                        for (int i = 3000; toOpen.Target.ItemViewPair.CompareState == ItemCompareState.Unknown && i > 0 && !cTracker; i--)
                                             Thread.Sleep(100);
 
                                         //If we're being canceled, then throw away all pending requests and exit
@@ -407,7 +407,7 @@ namespace SollaRo.Razl.Controllers
         }
 
         /// <summary>
-        /// Returns a connector only when the server reports ConnectorStatus.Valid, either at once
+        /// Returns a connector only when the server reports ConnectorStatus.Ready, either at once
         /// or after an install or update. It returns null when model is null, on cancel, when the
         /// connector is deactivated, when the user declines, when install fails, or on a missing
         /// file or directory. Any other exception is logged and rethrown.
@@ -417,7 +417,7 @@ namespace SollaRo.Razl.Controllers
             using (var cTracker = _cancelManager.CreateTracker(true))
             {
                 // Built once so that all three success paths log the same connection details.
-                var connectSuccess = new Action(() => Log.Info("Connected to sitecore: ", new { model.Name, model.Url, model.WebRootPath, model.InstallAsAPackage }));
+                var connectSuccess = new Action(() => Log.Info("Connected to sitecore: " + new { model.Name, model.Url, model.WebRootPath, model.InstallAsAPackage }));
 
                 UpdateProcessingMessage(Strings.STATUS_Connection_ConnectionStarted);
 
@@ -435,7 +435,7 @@ namespace SollaRo.Razl.Controllers
                     if (cTracker) return null;
 
                     var status = connector.GetConnectorStatus();
-                    if (status == ConnectorStatus.Valid)
+                    if (status == ConnectorStatus.Ready)
                     {
                         connectSuccess();
                         return connector;
@@ -466,7 +466,7 @@ namespace SollaRo.Razl.Controllers
                                 if (cTracker) return null;
 
                                 status = connector.GetConnectorStatus();
-                                if (status == ConnectorStatus.Valid)
+                                if (status == ConnectorStatus.Ready)
                                 {
                                     connectSuccess();
                                     return connector;
@@ -522,7 +522,7 @@ namespace SollaRo.Razl.Controllers
                                 if (cTracker) return null;
 
                                 status = connector.GetConnectorStatus();
-                                if (status == ConnectorStatus.Valid)
+                                if (status == ConnectorStatus.Ready)
                                 {
                                     connectSuccess();
                                     return connector;
@@ -551,7 +551,7 @@ namespace SollaRo.Razl.Controllers
                 {
                     UpdateProcessingMessage(Strings.STATUS_Connection_Error);
                     var message = string.Format(Strings.MSG_ConnectorCouldNotBeInstalled, dnfe.Message);
-                    Log.Warn(model.LogMessage(model.Name, message));
+                    Log.Warn(model.LogMessage(message));
                     Utility.ShowMessage(message, MessageBoxButton.OK, MessageBoxImage.Information);
                     return null;
                 }

@@ -18,6 +18,7 @@ using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
 using SollaRo.RazlClient.Services;
 using SollaRo.RazlClient;
+using SollaRo.Razl.Extensions;
 using Action = System.Action;
 using MessageBox = System.Windows.MessageBox;
 
@@ -405,10 +406,10 @@ namespace SollaRo.Razl.Controllers
 					return;
 				}
 				List<ItemProperties> childItems;
-				IDictionary<Guid, ItemProperties> otherSideChildItems;
+				Dictionary<Guid, ItemProperties> otherSideChildItems;
 				if (side == Side.Left)
 				{
-					childItems = _leftSideConnection.GetItems(_model.LeftSitecoreConnection.DatabaseName, parentId);
+					childItems = _leftSideConnection.GetItems(_model.LeftSitecoreConnection.DatabaseName, parentId).ToList();
 					// This must see the full server list, before filtering, to find tree items
 					// that this side no longer returns.
 					QueueCompareOfMissingItems(existingItems, childItems, side);
@@ -432,7 +433,7 @@ namespace SollaRo.Razl.Controllers
 				}
 				else
 				{
-					childItems = _rightSideConnection.GetItems(_model.RightSitecoreConnection.DatabaseName, parentId);
+					childItems = _rightSideConnection.GetItems(_model.RightSitecoreConnection.DatabaseName, parentId).ToList();
 					QueueCompareOfMissingItems(existingItems, childItems, side);
 					childItems = childItems.Where(i =>
 						{
@@ -455,54 +456,12 @@ namespace SollaRo.Razl.Controllers
 				}
 				_threadDispatcher.ViewDispatch(() =>
 				{
-					//Add new items
-					foreach (var item in childItems)
-					{
-	                    var treeItem = new SitecoreItemPairView(item.Name, item, Utility.GetSitecoreFolderImage(), null, _model.ShowSameFields, parentItem, DefaultIcon, _model.IsLoadChildrenLeft, _model.IsLoadChildrenRight);
-	                    
-						if (side == Side.Left)
-						{
-							treeItem.LeftItemCompareProcessingComplete = false;
-							treeItem.Save += (sender, args) => SaveItem((SitecoreItemPair)sender, new SideEventArgs(Side.Left));
-							treeItem.Discard += (sender, args) => DiscardItem((SitecoreItemPair)sender, new SideEventArgs(Side.Left));
-							treeItem.ToItemLeft += GoToItem;
-							// Each other-side property falls back to null or false when the item
-							// does not exist on that side.
-							treeItem.RightName = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].Name : null;
-							treeItem.RightDatabase = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].Database : null;
-							treeItem.RightHasChildren = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].HasChildren : false;
-							treeItem.RightIconUrl = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IconUrl : null;
-							treeItem.RightIconBitmap = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IconBitmap : null;
-							treeItem.IgnoreFields = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IgnoreFields : null;
-							// The compare starts only after both sides' properties are set on the
-							// pair.
-							treeItem.LeftCompareProcessingTask = _compareEngine.CompareSitecoreItem(treeItem);
-						}
-						else
-						{
-							treeItem.RightItemCompareProcessingComplete = false;
-							treeItem.Save += (sender, args) => SaveItem((SitecoreItemPair)sender, new SideEventArgs(Side.Right));
-							treeItem.Discard += (sender, args) => DiscardItem((SitecoreItemPair)sender, new SideEventArgs(Side.Right));
-							treeItem.ToItemRight += GoToItem;
-							treeItem.LeftName = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].Name : null;
-							treeItem.LeftDatabase = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].Database : null;
-							treeItem.LeftHasChildren = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].HasChildren : false;
-							treeItem.LeftIconUrl = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IconUrl : null;
-							treeItem.LeftIconBitmap = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IconBitmap : null;
-							treeItem.IgnoreFields = otherSideChildItems.ContainsKey(item.Id) ? otherSideChildItems[item.Id].IgnoreFields : null;
-							treeItem.RightCompareProcessingTask = _compareEngine.CompareSitecoreItem(treeItem);
-						}
-		
-						parentItems.Add(treeItem);
-					}
-
-
-					UpdateStatus(_model.ItemCount + " Items Loaded.");
-					if (callback != null)
-					{
-						// For the root level, parentItem is null.
-						callback(parentItem);
-					}
+					// Adds the new pairs, wired to this controller, and then runs the callback.
+					AddChildItems(parentItem, parentItems, side, childItems, existingItems, otherSideChildItems, isCancelled,
+						(sender, args) => PopulateChildren((SitecoreItemPairView)sender),
+						(sender, args) => SelectedChanged((SitecoreItemPairView)sender),
+						(sender, args) => RefreshThisItem((SitecoreItemPairView)sender, false),
+						callback);
 
 					//Mark this as complete.
 					if (side == Side.Left && _model.LeftConnectionComplete == false)
@@ -719,7 +678,7 @@ namespace SollaRo.Razl.Controllers
 			}
 			_threadDispatcher.ThreadDispatch(() =>
 			{
-				OpenItems(parentItems, _model.Items, itemId);
+				OpenItems(parentItems, _model.Items, itemId, null);
 			});
 
 			return true;

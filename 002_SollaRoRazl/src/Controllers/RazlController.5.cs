@@ -160,7 +160,7 @@ namespace SollaRo.Razl.Controllers
                 {
                     // Each level catches its own errors and returns normally, so an outer level
                     // never sees an exception from the recursive call.
-                    var msg = string.Format(Support.Utility.Strings.ERROR_OpeningItem, ex.Message);
+                    var msg = string.Format(Strings.ERROR_OpeningItem, ex.Message);
                     SollaRo.Razl.Support.Utility.Log.Error(msg, ex);
                     SollaRo.Razl.Support.Utility.ShowMessage(msg, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
@@ -241,7 +241,7 @@ namespace SollaRo.Razl.Controllers
                 }
                 catch (Exception ex)
                 {
-                    var msg = string.Format(SollaRo.Razl.Support.Utility.Strings.ERROR_GettingSitecoreItems, ex.Message);
+                    var msg = string.Format(SollaRo.Razl.Strings.ERROR_GettingSitecoreItems, ex.Message);
                     SollaRo.Razl.Support.Utility.Log.Error(msg, ex);
                     SollaRo.Razl.Support.Utility.ShowMessage(msg, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
@@ -380,7 +380,7 @@ namespace SollaRo.Razl.Controllers
                 }
                 catch (Exception ex)
                 {
-                    var msg = string.Format(SollaRo.Razl.Support.Utility.Strings.ERROR_GettingSitecoreItems, ex.Message);
+                    var msg = string.Format(SollaRo.Razl.Strings.ERROR_GettingSitecoreItems, ex.Message);
                     SollaRo.Razl.Support.Utility.Log.Error(msg, ex);
                     SollaRo.Razl.Support.Utility.ShowMessage(msg, MessageBoxButton.OK, MessageBoxImage.Error);
                 }

@@ -102,7 +102,7 @@ namespace SollaRo.Razl.Controllers
           {
             LeftName = name,
             LeftValue = value.ToString(),
-            CompareState = rightItemDetails != null ? FieldCompareState.RightMissing : FieldCompareState.RightItemMissing,
+            CompareState = rightItemDetails != null ? FieldCompareState.RightMissing : FieldCompareState.RightUnavailable,
             IsProperty = true,
             IsUpdatableElement = name != "Template Id",
             IsHidable = hidable
@@ -139,7 +139,7 @@ namespace SollaRo.Razl.Controllers
           else
           {
             fileView = new SitecoreFieldPairView(item)
-            { CompareState = leftItemDetails != null ? FieldCompareState.LeftMissing : FieldCompareState.LeftItemMissing };
+            { CompareState = leftItemDetails != null ? FieldCompareState.LeftMissing : FieldCompareState.LeftUnavailable };
             properties.Items.Add(fileView);
           }
           fileView.RightName = name;
@@ -400,108 +400,13 @@ namespace SollaRo.Razl.Controllers
 
     #endregion
 
+    /// <summary>
+    /// Runs the queued operations, all of them or the selected ones, away from the view thread.
+    /// </summary>
     private void DoOperations(bool doAll)
     {
       var isCancelled = _cancelManager.CreateTracker(true);
-      _threadDispatcher.ThreadDispatch(() =>
-      {
-        try
-        {
-          isCancelled.Check();
-          // Counts the same operations the loop below will run. For example, 5 queued with 2
-          // selected gives 2, or 5 when doAll is set.
-          var numOperations = _model.Operations.Count(o => o.IsSelected || doAll);
-          var step = 0;
-          var completedLog = new List<string>();
-          UpdateProcessingMessage(String.Format(Strings.FINISHING_UP, 0, numOperations));
-
-          ProcessQueuedItems(isCancelled);
-
-          // One operation that throws stops the rest of the queue. Its finally still marks it
-          // completed, and the error reaches the outer catch.
-          foreach (var operation in _model.Operations)
-          {
-            try
-            {
-              if (operation.IsSelected || doAll == true)
-              {
-                // The step is incremented before formatting, so the first operation shows as 1 of
-                // N. The earlier 0 of N covers ProcessQueuedItems.
-                UpdateProcessingMessage(String.Format(Strings.FINISHING_UP, ++step, numOperations));
-
-                var log = operation.DoOperation();
-                // Cancellation is checked only after an operation returns, so the running
-                // operation always finishes first. It is still marked completed, but its log line
-                // is not kept.
-                if (isCancelled.Requested)
-                {
-                  throw new OperationCancelledException();
-                }
-                completedLog.Add(log);
-                Debug.WriteLine("Completed Operation Log: " + log + " - " + DateTime.Now.ToLongTimeString());
-              }
-            }
-            finally
-            {
-              // Runs even when the operation threw or was cancelled, so any operation that was
-              // started counts as completed.
-              if (operation.IsSelected || doAll == true)
-              {
-                operation.MarkOperationsCompleted();
-              }
-            }
-          }
-
-          SendProjectUpdateNotification(isCancelled);
-
-          if (isCancelled.Requested)
-          {
-            throw new OperationCancelledException();
-          }
-
-          var completedLogText = String.Join("\n", completedLog.ToArray());
-          UpdateProcessingMessage(String.Format(Strings.COMPLETED_OPERATIONS));
-          _threadDispatcher.ViewDispatch(() =>
-          {
-            // The queue is cleared only when the user answers Yes. The flags are recomputed either
-            // way.
-            if (MessageBoxResult.Yes == MessageBox.Show(string.Format(Strings.OperationsComplete, completedLogText, Environment.NewLine, Environment.NewLine), Strings.CONFIRM_CLEAR_LOG, MessageBoxButton.YesNo))
-            {
-              _model.Operations.Clear();
-            }
-            _model.HasOperations = _model.Operations.Any();
-            _model.HasOperationSelected = CheckForSelectedOperations();
-
-          }, DispatcherPriority.Normal);
-
-
-        }
-        catch (OperationCancelledException)
-        {
-          _threadDispatcher.ViewDispatch(() =>
-          {
-            MessageBox.Show(Strings.PublishCancelledByRequest, Strings.REQUEST_CANCELLED, MessageBoxButton.OK, MessageBoxImage.Hand);
-
-            _model.HasOperationSelected = CheckForSelectedOperations();
-          }, DispatcherPriority.Normal);
-        }
-        catch (Exception err)
-        {
-          _threadDispatcher.ViewDispatch(() =>
-          {
-            var message = string.Format(Strings.ERROR_ExecutingOperations, err.Message);
-            Utility.Log.Error(message, err);
-            _errorReportObserver.AddError(new ErrorExecutingOperationReportItem { Message = err.Message });
-            Utility.ShowMessage(message, MessageBoxButton.OK, MessageBoxImage.Hand);
-          }, DispatcherPriority.Normal);
-        }
-        finally
-        {
-          // Runs on the worker thread after every path, including cancellation and errors. The
-          // dialogs queued to the view may still be open at that point.
-          _model.IsProcessing = false;
-        }
-      });
+      _threadDispatcher.ThreadDispatch(() => DoOperations(doAll, isCancelled));
     }
 
     public void OnStatusChange(object sender, StatusEventArgs args)

@@ -27,6 +27,7 @@ using System.Windows.Controls;
 using System.ServiceModel;
 using System.Reflection.Emit;
 using SollaRo.RazlClient.Services;
+using SollaRo.Razl.Extensions;
 
 namespace SollaRo.Razl.Controllers
 {
@@ -74,7 +75,12 @@ namespace SollaRo.Razl.Controllers
     }
 
     internal RazlController()
-      : this(new WpfDispatcher(), new CancelManager(), new RazlModel())
+      : this(new CancelManager())
+    {
+    }
+
+    private RazlController(CancelManager cancelManager)
+      : this(new WpfDispatcher(cancelManager), cancelManager, new RazlModel(cancelManager))
     {
     }
 
@@ -386,7 +392,7 @@ namespace SollaRo.Razl.Controllers
           Stopwatch timer = new Stopwatch();
           timer.Start();
 
-          Utility.Log.Info(Strings.SearchingSitecoreFor, _model.LeftSitecoreConnection.Name, _model.SearchText);
+          Utility.Log.InfoFormat(Strings.SearchingSitecoreFor, _model.LeftSitecoreConnection.Name, _model.SearchText);
 
           IEnumerable<ItemProperties> leftItems;
           IEnumerable<ItemProperties> rightItems;
@@ -419,10 +425,10 @@ namespace SollaRo.Razl.Controllers
               return;
             }
 
-            Utility.Log.Info(Strings.SearchComplete, _model.LeftSitecoreConnection.Name, timer.ElapsedMilliseconds);
+            Utility.Log.InfoFormat(Strings.SearchComplete, _model.LeftSitecoreConnection.Name, timer.ElapsedMilliseconds);
 
             timer.Restart();
-            Utility.Log.Info(Strings.SearchingSitecoreFor, _model.LeftSitecoreConnection.Name, _model.SearchText);
+            Utility.Log.InfoFormat(Strings.SearchingSitecoreFor, _model.RightSitecoreConnection.Name, _model.SearchText);
 
             _threadDispatcher.ViewDispatch(() =>
             {
@@ -430,7 +436,7 @@ namespace SollaRo.Razl.Controllers
             }, DispatcherPriority.ApplicationIdle);
 
             rightItems = _rightSideConnection.SearchSitecoreDatabase(_model.RightSitecoreConnection.DatabaseName, _model.SearchText);
-            Utility.Log.Info(Strings.SearchComplete, _model.LeftSitecoreConnection.Name, timer.ElapsedMilliseconds);
+            Utility.Log.InfoFormat(Strings.SearchComplete, _model.RightSitecoreConnection.Name, timer.ElapsedMilliseconds);
           }
 
           _threadDispatcher.ViewDispatch(() =>

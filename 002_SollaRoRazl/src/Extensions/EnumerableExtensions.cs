@@ -1,6 +1,7 @@
 using SollaRo.Razl.Domain;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Security.Cryptography;
 
@@ -16,6 +17,13 @@ namespace SollaRo.Razl.Extensions {
 				if (queue.TryDequeue(out T item))
 					yield return item;
 			}
+		}
+		/// <summary>
+		/// Adds the items one by one, in order, so each raises its own change notice.
+		/// </summary>
+		public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items) {
+			foreach (var item in items)
+				collection.Add(item);
 		}
 		public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector) {
 			HashSet<TKey> seenKeys = new HashSet<TKey>();

@@ -169,6 +169,14 @@ namespace SollaRo.Razl.Models
 
         #endregion
 
+        /// <summary>
+        /// One log line saying what was done to this connection and where it points.
+        /// </summary>
+        public string LogMessage(string action)
+        {
+            return string.Format("{0} connection {1}: {2}, database {3}, web root {4}", action, Name, Url, DatabaseName, WebRootPath);
+        }
+
 
         public event EventHandler ConnectionNameChanged;
 

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
+using SollaRo.RazlClient.Contracts;
 
 namespace SollaRo.Razl.Support
 {
@@ -22,6 +23,15 @@ namespace SollaRo.Razl.Support
     /// false, because the licence dialog cannot be shown.
     /// </summary>
     public static bool ValidateRazlLicense(Window owner)
+    {
+      return ValidateRazlLicense(owner, true, null);
+    }
+
+    /// <summary>
+    /// As above; without showLicenseDialog a missing key returns false too, and a refusal is
+    /// written to the logger when there is one (the cmdlets pass theirs).
+    /// </summary>
+    public static bool ValidateRazlLicense(Window owner, bool showLicenseDialog, IOperationLogger logger)
     {
       var store = new RazlLicenseInfoStore();
       var needNewActivationKey = false;
@@ -43,8 +53,11 @@ namespace SollaRo.Razl.Support
       // needNewActivationKey so the next pass shows the licence dialog.
       while (goodToGo)
       {
-        if (owner == null && needNewActivationKey)
+        if ((owner == null || !showLicenseDialog) && needNewActivationKey)
+        {
+          logger?.Error(Strings.ERROR_NoLicense);
           return false;
+        }
 
         // A true result from the licence dialog shows the no-licence error and ends validation
         // with false.

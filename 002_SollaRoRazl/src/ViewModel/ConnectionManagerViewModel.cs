@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using SollaRo.RazlClient.Services;
+using SollaRo.Razl.Extensions;
 
 namespace SollaRo.Razl.ViewModel
 {

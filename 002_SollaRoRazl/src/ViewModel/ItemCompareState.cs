@@ -14,5 +14,6 @@ namespace SollaRo.Razl.ViewModel
 		RightDisconnected,
 		MovedOnRight,
 		MovedOnLeft,
+		Changed,
 	}
 }

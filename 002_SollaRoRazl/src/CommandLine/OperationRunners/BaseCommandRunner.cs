@@ -4,6 +4,7 @@ using SollaRo.Razl.Models;
 using SollaRo.Razl.Operations;
 using SollaRo.Razl.Services;
 using SollaRo.Razl.Support;
+using SollaRo.RazlClient.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,21 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
         /// equality.
         /// </summary>
         private static Dictionary<Connection, ISitecoreConnector> _connectionsCache = new Dictionary<Connection, ISitecoreConnector>();
+
+        /// <summary>
+        /// Where a cmdlet wants the operation's status messages; null from the command line.
+        /// </summary>
+        public IOperationLogger Logger { get; set; }
+
+        private IOperation _operation;
+
+        /// <summary>
+        /// Cancels the operation that Run is executing, from another thread.
+        /// </summary>
+        public void CancelOperation()
+        {
+            _operation?.OnCancel(this, EventArgs.Empty);
+        }
 
         protected ISitecoreConnector CreateConnection(Connection connection)
         {
@@ -103,7 +119,9 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
                 DatabaseName = connection.Database,
                 Url = connection.Url,
                 Name = connection.Name,
-                WebRootPath = connection.Path
+                WebRootPath = connection.Path,
+                ReadThreads = connection.ReadThreads,
+                WriteThreads = connection.WriteThreads
             };
         }
 
@@ -132,6 +150,11 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
             // CreateOperationBase cannot rely on them being set on the operation.
             var op = CreateOperationBase(operation, source, target);
             Map(op, operation, source, target);
+            if (Logger != null)
+            {
+                op.StatusChange += (sender, args) => Logger.Info(args.Message);
+            }
+            _operation = op;
             // Execution uses a fresh ScriptingDispatcher, separate from the connectors' own.
             op.Execute(new ScriptingDispatcher());
         }

@@ -6,6 +6,7 @@ using SollaRo.Razl.ViewModel;
 using System;
 using System.Linq;
 using SollaRo.RazlClient.Services;
+using SollaRo.Razl.Extensions;
 
 namespace SollaRo.Razl.CommandLine.OperationRunners
 {

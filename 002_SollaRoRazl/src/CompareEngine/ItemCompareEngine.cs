@@ -575,17 +575,17 @@ namespace SollaRo.Razl.CompareEngine
 				if (left == null && right != null)
 				{
 					if (right.Fields.Any() && right.Fields.All(x => _fieldsToIgnore.Contains(x.Name)))
-						return true;
+						continue;
 					return false;
 				}
 				if (left != null && right == null)
 				{
 					if (left.Fields.Any() && left.Fields.All(x => _fieldsToIgnore.Contains(x.Name)))
-						return true;
+						continue;
 					return false;
 				}
 				if (left == null && right == null)
-					return true;
+					continue;
 
 				if (!CompareFields(left.Fields, right.Fields, ignoreBlobs))
 				{
@@ -628,18 +628,18 @@ namespace SollaRo.Razl.CompareEngine
 					if (_languagesToIgnore.Contains(languageDisplay)) continue;
 
 					if (leftLanguageFields == null && rightLanguageFields == null)
-						return true;
+						continue;
 
 					if (leftLanguageFields != null && rightLanguageFields == null)
 					{
 						if (leftLanguageFields.Fields.Any() && leftLanguageFields.Fields.All(x => _fieldsToIgnore.Contains(x.Name)))
-							return true;
+							continue;
 						return false;
 					}
 					if (leftLanguageFields == null && rightLanguageFields != null)
 					{
 						if (rightLanguageFields.Fields.Any() && rightLanguageFields.Fields.All(x => _fieldsToIgnore.Contains(x.Name)))
-							return true;
+							continue;
 						return false;
 					}
 					if (!CompareFields(leftLanguageFields.Fields, rightLanguageFields.Fields, ignoreBlobs))

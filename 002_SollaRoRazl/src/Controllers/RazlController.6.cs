@@ -385,7 +385,8 @@ namespace SollaRo.Razl.Controllers
                         }
                         else
                         {
-                            if (field.LeftValue == null)
+                            // A null RightValue here means the right side never supplied this field.
+                            if (field.RightValue == null)
                                 field.CompareState = FieldCompareState.RightMissing;
                             else
                                 field.CompareState = FieldCompareState.Different;

@@ -502,7 +502,7 @@ namespace SollaRo.Razl.Controllers
           }
         }
       }
-      lock(_guidPathCache)
+      lock(_guidPathCacheLock)
       {
         return _guidPathCache[itemId];
       }

@@ -1,7 +1,6 @@
 using Hedgehog.LicensingV3.Client.Contracts;
 using Hedgehog.LicensingV3.Contracts.Models;
 using SollaRo.Razl.Domain;
-using SollaRo.Razl.Domain;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -92,7 +92,8 @@ namespace Razl
 			// Only the first handler whose switch is present runs; if it throws or returns false,
 			// startup falls through to the GUI.
 			foreach (ArgsHandler handler in new ArgsHandler[] {
-				new SollaRo.Razl.CommandLine.ScriptHandler()
+				new SollaRo.Razl.CommandLine.ScriptHandler(),
+				new SollaRo.Razl.CommandLine.LicenseHandler()
 			})
 			{
 				if (commandLineArgs.ContainsKey(handler.PrimarySwitch))

@@ -121,7 +121,7 @@ namespace SollaRo.Razl.ViewModel
         {
             // The left reference ids are copied into a list when the command runs, so later
             // changes to LeftReferences do not affect the queued operation.
-            var operation = new CopyItemAndRelated(this, this.LeftReferences.Select((item) => item.ItemId).ToList(), this.LeftPath, this.ItemId, Side.Left);
+            var operation = new CopyItemAndRelated(this, this.LeftReferences.Select((item) => item.ItemId).ToList(), this.LeftPath, this.ItemId, Side.Right);
             OnAddOperation(operation, Side.Left);
         }
 
@@ -136,7 +136,7 @@ namespace SollaRo.Razl.ViewModel
         {
             // The right reference ids are copied into a list when the command runs, so later
             // changes to RightReferences do not affect the queued operation.
-            var operation = new CopyItemAndRelated(this, this.RightReferences.Select((item) => item.ItemId).ToList(), this.RightPath, this.ItemId, Side.Right);
+            var operation = new CopyItemAndRelated(this, this.RightReferences.Select((item) => item.ItemId).ToList(), this.RightPath, this.ItemId, Side.Left);
             OnAddOperation(operation, Side.Right);
         }
 

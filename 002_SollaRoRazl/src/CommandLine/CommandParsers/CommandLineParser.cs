@@ -54,6 +54,12 @@ namespace SollaRo.Razl.CommandLine.CommandParsers
 			{
 				Console.Write("Razl> ");
 				var commandLine = Console.ReadLine();
+				// The end of standard input ends the session, as "quit" does.
+				if (commandLine == null)
+				{
+					CallLoaderAgain = false;
+					break;
+				}
 				try
 				{
 					var cmdArgs = ParseCommandLineArgs(commandLine.Split(' '));

@@ -35,13 +35,13 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
         {
             if (operation["itemId"] == null)
             {
-                throw new ConsoleSafeException("CopyItem requires an item Id - parameter name 'itemId'");
+                throw new ConsoleSafeException("DeleteItem requires an item Id - parameter name 'itemId'");
             }
 
             Guid temp;
             if (!Guid.TryParse(operation["itemId"].Value, out temp))
             {
-                throw new ConsoleSafeException("CopyItem itemId parameter is not a Guid");
+                throw new ConsoleSafeException("DeleteItem itemId parameter is not a Guid");
             }
 
             bool recycle;

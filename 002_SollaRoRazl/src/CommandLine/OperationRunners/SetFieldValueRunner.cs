@@ -67,7 +67,7 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
 
             if (operation["fieldId"] == null || !Guid.TryParse(operation["fieldId"].Value, out temp))
             {
-                throw new ConsoleSafeException("SetFieldValue itemId parameter is not a Guid");
+                throw new ConsoleSafeException("SetFieldValue fieldId parameter is not a Guid");
             }
 
             if (operation["fieldName"] == null || string.IsNullOrEmpty(operation["fieldName"].Value))

@@ -35,9 +35,9 @@ namespace Razl.Tests
         }
 
         /// <summary>A connection made by Get-RazlConnection, which installs the connector into the web root.</summary>
-        public RazlConnection Connect(bool readOnly = false, bool withWebRoot = true, Guid? accessGuid = null)
+        public RazlConnection Connect(bool readOnly = false, bool withWebRoot = true, Guid? accessGuid = null, string database = "master")
         {
-            var parameters = new Dictionary<string, object> { ["SitecoreWebUrl"] = Url, ["DatabaseName"] = "master", ["AccessGuid"] = accessGuid ?? AccessGuid, ["ReadOnly"] = readOnly };
+            var parameters = new Dictionary<string, object> { ["SitecoreWebUrl"] = Url, ["DatabaseName"] = database, ["AccessGuid"] = accessGuid ?? AccessGuid, ["ReadOnly"] = readOnly };
             if (withWebRoot) parameters["SitecoreServerRoot"] = WebRoot;
             return (RazlConnection)Assert.Single(RunInPowerShell("Get-RazlConnection", parameters)).BaseObject;
         }

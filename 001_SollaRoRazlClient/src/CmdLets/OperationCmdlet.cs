@@ -79,8 +79,8 @@ namespace SollaRo.RazlClient.CmdLets
                 {
                     while (!taskComplete.IsCancellationRequested)
                     {
-                        // Wait throws OperationCanceledException once the task finishes. Entries
-                        // queued between the last drain and completion may then go unprocessed.
+                        // Wait throws OperationCanceledException once the task finishes; entries
+                        // queued after the last drain are processed below.
                         _operationAdded.Wait(taskComplete.Token);
                         lock (_operationStatusQueueLock)
                         {
@@ -97,6 +97,14 @@ namespace SollaRo.RazlClient.CmdLets
                 }
                 catch (OperationCanceledException)
                 {
+                }
+
+                lock (_operationStatusQueueLock)
+                {
+                    while (_operationStatusQueue.Any())
+                    {
+                        _operationStatusQueue.Dequeue().Execute(this);
+                    }
                 }
             }
         }

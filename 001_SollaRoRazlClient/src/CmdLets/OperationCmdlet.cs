@@ -82,14 +82,7 @@ namespace SollaRo.RazlClient.CmdLets
                         // Wait throws OperationCanceledException once the task finishes; entries
                         // queued after the last drain are processed below.
                         _operationAdded.Wait(taskComplete.Token);
-                        lock (_operationStatusQueueLock)
-                        {
-                            while (_operationStatusQueue.Any())
-                            {
-                                var queueItem = _operationStatusQueue.Dequeue();
-                                queueItem.Execute(this);
-                            }
-                        }
+                        ProcessQueuedEntries();
                         // The reset happens outside the lock, so a Set from an enqueue just after
                         // the drain can be lost. That entry then waits until the next signal.
                         _operationAdded.Reset();
@@ -99,12 +92,21 @@ namespace SollaRo.RazlClient.CmdLets
                 {
                 }
 
-                lock (_operationStatusQueueLock)
+                ProcessQueuedEntries();
+            }
+        }
+
+        /// <summary>
+        /// Executes the queued entries on the calling (cmdlet) thread.
+        /// </summary>
+        private void ProcessQueuedEntries()
+        {
+            lock (_operationStatusQueueLock)
+            {
+                while (_operationStatusQueue.Any())
                 {
-                    while (_operationStatusQueue.Any())
-                    {
-                        _operationStatusQueue.Dequeue().Execute(this);
-                    }
+                    var queueItem = _operationStatusQueue.Dequeue();
+                    queueItem.Execute(this);
                 }
             }
         }

@@ -1,0 +1,39 @@
+using SollaRo.Razl.DomainImpl.Sitecore;
+using SollaRo.Razl.Services;
+using SollaRo.RazlClient.CmdLets;
+using SollaRo.RazlClient.Services;
+using Xunit;
+
+namespace Razl.Tests
+{
+    /// <summary>The desktop program's connector and licence check, as far as they load without WPF.</summary>
+    public class DesktopConnectorTests
+    {
+        private static readonly Guid Home = new("110d559f-dea5-42ea-9c1c-8a5df7e70ef9");
+        private static readonly Guid Title = new("f0000000-0000-0000-0000-000000000001");
+
+        [Fact]
+        public void TheConnectorReadsAndWritesTheServer()
+        {
+            using var server = new ConnectorServerFixture();
+            server.Connect();
+            var connector = new SitecoreConnectorImpl(new CancelManager(), new ScriptingDispatcher());
+            connector.InitConnector(server.Url, server.WebRoot, server.AccessGuid, false);
+
+            Assert.Equal(new[] { "master", "web" }, connector.GetDatabases().Select(d => d.Name));
+            connector.SetField("web", Home, Title, "en", 1, new FieldData { FieldID = Title, ValueBytes = "Hi"u8.ToArray() });
+            Assert.Equal("Hi"u8.ToArray(), connector.GetField("web", Home, Title, "en", 1).ValueBytes);
+        }
+
+        [Fact]
+        public void LicensedCmdletsRefuseWithoutALicenceBeforeAnyCall()
+        {
+            using var server = new ConnectorServerFixture();
+            var connection = server.Connect();
+
+            Assert.ThrowsAny<Exception>(() => ConnectorServerFixture.RunInPowerShell("Remove-RazlItem", new Dictionary<string, object> { ["Connection"] = connection, ["ItemID"] = new[] { Home } }));
+
+            Assert.Single(CmdletRuntime.Run(new GetItem { Connection = connection, ItemID = new[] { Home } }).Output);
+        }
+    }
+}

@@ -268,6 +268,13 @@ namespace SollaRo.Razl.Controllers
             // have been edited or removed.
             if (result != null && result.Value)
             {
+                // The accepted list holds the dialog's copies, which need this controller's edit
+                // and delete handlers as the loaded connections have them.
+                foreach (var connection in Model.SitecoreConnections)
+                {
+                    connection.DeleteThisConnection += DeleteThisConnection;
+                    connection.EditThisConnection += EditThisConnection;
+                }
                 DoSaveSettings();
                 Model.LeftSitecoreConnection = null;
                 Model.RightSitecoreConnection = null;
@@ -363,7 +370,7 @@ namespace SollaRo.Razl.Controllers
             if (conn != null)
             {
                 EditSitecoreConnectionController controller = new EditSitecoreConnectionController(
-                    new SitecoreConnectionModel() { AccessGuid = conn.AccessGuid, DatabaseName = conn.DatabaseName, Name = conn.Name, Url = conn.Url, WebRootPath = conn.WebRootPath, InstallAsAPackage = conn.InstallAsAPackage,  ReadOnlyConnection = conn.ReadOnlyConnection, WriteThreads = conn.WriteThreads, ReadThreads = conn.ReadThreads },
+                    new SitecoreConnectionModel() { AccessGuid = conn.AccessGuid, Database = conn.Database, DatabaseName = conn.DatabaseName, Name = conn.Name, Url = conn.Url, WebRootPath = conn.WebRootPath, InstallAsAPackage = conn.InstallAsAPackage,  ReadOnlyConnection = conn.ReadOnlyConnection, WriteThreads = conn.WriteThreads, ReadThreads = conn.ReadThreads },
                     this, _model.SitecoreConnections, _cancelManager, _threadDispatcher);
 
                 bool? success = controller.ShowDialog(App.Current.MainWindow);

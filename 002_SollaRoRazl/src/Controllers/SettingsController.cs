@@ -58,7 +58,7 @@ namespace SollaRo.Razl.Controllers
         /// <summary>
         /// Initializes a new instance of the <see cref="SettingsController"/> class.
         /// </summary>
-        public SettingsController() : this(null)
+        public SettingsController() : this(Properties.Settings.Default.Razl)
         {
         }
 

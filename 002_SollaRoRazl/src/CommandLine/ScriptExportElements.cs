@@ -69,6 +69,8 @@ namespace SollaRo.Razl.CommandLine
 					add("versionNum", copyVersion.VersionNum);
 					add("folderType", copyVersion.VersionNum.HasValue ? null : (object)copyVersion.FolderType);
 					add("removeVersion", copyVersion.RemoveVersion);
+					add("targetVersionNum", copyVersion.TargetVersionNum);
+					add("targetLanguageId", copyVersion.TargetLanguageId);
 					break;
 				case DeleteItem deleteItem:
 					add("recycle", deleteItem.RecycleItem);

@@ -56,6 +56,14 @@ namespace SollaRo.Razl.Operations {
         public bool RemoveVersion { get; set; }
 
         /// <summary>
+        ///     The version number and the language that versioned fields are written to on the
+        ///     target; the source's own when null.
+        /// </summary>
+        public int? TargetVersionNum { get; set; }
+
+        public string TargetLanguageId { get; set; }
+
+        /// <summary>
         ///     The type of version folder.
         /// </summary>
         public FolderType FolderType { get; set; }
@@ -164,7 +172,9 @@ namespace SollaRo.Razl.Operations {
                     // When copying, a field that has no data in the source is skipped, so the
                     // target keeps its value.
                     if (srcData != null || RemoveVersion) {
-                        TargetConnection.SetField(TargetConnectionDetails.DatabaseName, ItemId, field.FieldId, field.LanguageName, field.VersionNum, srcData);
+                        TargetConnection.SetField(TargetConnectionDetails.DatabaseName, ItemId, field.FieldId,
+                            string.IsNullOrEmpty(field.LanguageName) ? field.LanguageName : TargetLanguageId ?? field.LanguageName,
+                            field.VersionNum.HasValue ? TargetVersionNum ?? field.VersionNum : null, srcData);
                     }
 
                     // Post-increment records progress before the current field is counted. With 4

@@ -54,6 +54,16 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
                 copyVersion.FolderType = folderType;
             }
 
+            // The cmdlet may ask for the version to land in another version or language.
+            if (operation["targetVersionNum"] != null)
+            {
+                copyVersion.TargetVersionNum = operation.GetParameterInt("targetVersionNum", -1);
+            }
+            if (operation["targetLanguageId"] != null)
+            {
+                copyVersion.TargetLanguageId = operation["targetLanguageId"].Value;
+            }
+
             // Get the details we need the source item, unless we are removing a version, in which case we need the target
             // side item
             ItemDetails itemDetails = null;

@@ -50,4 +50,18 @@ namespace Razl.Tests
             Directory.Delete(WebRoot, true);
         }
     }
+
+    /// <summary>Ids of the stand-in server's content (stubs/RazlService/content.json).</summary>
+    public static class Seed
+    {
+        public static readonly Guid Root = new("11111111-1111-1111-1111-111111111111");
+        public static readonly Guid Content = new("0de95ae4-41ab-4d01-9eb0-67441b7c2450");
+        public static readonly Guid Home = new("110d559f-dea5-42ea-9c1c-8a5df7e70ef9");
+        public static readonly Guid About = new("b0b1b2b3-0000-4000-8000-000000000001");
+        public static readonly Guid Logo = new("e0e1e2e3-0000-4000-8000-000000000001");
+        public static readonly Guid FolderTemplate = new("a0000000-0000-0000-0000-000000000001");
+        public static readonly Guid SampleTemplate = new("a0000000-0000-0000-0000-000000000002");
+        public static readonly Guid Title = new("f0000000-0000-0000-0000-000000000001");
+        public static readonly Guid Blob = new("f0000000-0000-0000-0000-000000000005");
+    }
 }

@@ -3,15 +3,13 @@ using SollaRo.Razl.Services;
 using SollaRo.RazlClient.CmdLets;
 using SollaRo.RazlClient.Services;
 using Xunit;
+using static Razl.Tests.Seed;
 
 namespace Razl.Tests
 {
     /// <summary>The desktop program's connector and licence check, as far as they load without WPF.</summary>
     public class DesktopConnectorTests
     {
-        private static readonly Guid Home = new("110d559f-dea5-42ea-9c1c-8a5df7e70ef9");
-        private static readonly Guid Title = new("f0000000-0000-0000-0000-000000000001");
-
         [Fact]
         public void TheConnectorReadsAndWritesTheServer()
         {

@@ -4,21 +4,13 @@ using SollaRo.RazlClient.Contracts;
 using SollaRo.RazlClient.Models;
 using SollaRo.RazlClient.Services;
 using Xunit;
+using static Razl.Tests.Seed;
 
 namespace Razl.Tests
 {
     /// <summary>The module's item, field, history and connection cmdlets, behind the licence check, against the stand-in server.</summary>
     public class ItemCmdletTests : IDisposable
     {
-        private static readonly Guid Content = new("0de95ae4-41ab-4d01-9eb0-67441b7c2450");
-        private static readonly Guid Home = new("110d559f-dea5-42ea-9c1c-8a5df7e70ef9");
-        private static readonly Guid About = new("b0b1b2b3-0000-4000-8000-000000000001");
-        private static readonly Guid Logo = new("e0e1e2e3-0000-4000-8000-000000000001");
-        private static readonly Guid FolderTemplate = new("a0000000-0000-0000-0000-000000000001");
-        private static readonly Guid SampleTemplate = new("a0000000-0000-0000-0000-000000000002");
-        private static readonly Guid Title = new("f0000000-0000-0000-0000-000000000001");
-        private static readonly Guid Blob = new("f0000000-0000-0000-0000-000000000005");
-
         private readonly ConnectorServerFixture _server = new();
         private readonly RazlConnection _connection;
 

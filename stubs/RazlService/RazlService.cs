@@ -148,12 +148,11 @@ namespace SollaRo.Razl.Service
         private void WriteField(string database, Guid itemId, Guid fieldId, string language, int? version, FieldData data)
         {
             var item = Existing(database, itemId);
-            var place = _store.Place(item, language, version);
-            if (data == null) place.Remove(fieldId);
+            if (data == null) _store.FieldsAt(item, language, version).Remove(fieldId);
             else
             {
                 _store.MarkBlob(fieldId, data.Blob);
-                place[fieldId] = data.ValueBytes ?? new byte[0];
+                _store.Place(item, language, version)[fieldId] = data.ValueBytes ?? new byte[0];
             }
             _store.Record(database, item, "Saved", language, version ?? 0);
         }
@@ -168,7 +167,7 @@ namespace SollaRo.Razl.Service
 
         public FieldData[] GetFields(Guid accessGuid, string database, Guid itemId, string languageId, int? versionNum) => Call(accessGuid, () =>
         {
-            var place = _store.Place(Existing(database, itemId), languageId, versionNum);
+            var place = _store.FieldsAt(Existing(database, itemId), languageId, versionNum);
             var fields = _store.FieldInfos(place, string.IsNullOrEmpty(languageId), !string.IsNullOrEmpty(languageId) && !versionNum.HasValue);
             foreach (var field in fields) field.FieldID = field.Id;
             return fields.ToArray<FieldData>();

@@ -149,11 +149,7 @@ namespace SollaRo.Razl.Service
         {
             var item = Existing(database, itemId);
             if (data == null) _store.FieldsAt(item, language, version).Remove(fieldId);
-            else
-            {
-                _store.MarkBlob(fieldId, data.Blob);
-                _store.Place(item, language, version)[fieldId] = data.ValueBytes ?? new byte[0];
-            }
+            else _store.SetValue(item, fieldId, data, language, version);
             _store.Record(database, item, "Saved", language, version ?? 0);
         }
 

@@ -1,4 +1,9 @@
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using log4net.Core;
 using SollaRo.Razl.DomainImpl.Sitecore;
+using SollaRo.Razl.Support;
 using SollaRo.Razl.Services;
 using SollaRo.RazlClient.CmdLets;
 using SollaRo.RazlClient.Services;
@@ -21,6 +26,21 @@ namespace Razl.Tests
             Assert.Equal(new[] { "master", "web" }, connector.GetDatabases().Select(d => d.Name));
             connector.SetField("web", Home, Title, "en", 1, new FieldData { FieldID = Title, ValueBytes = "Hi"u8.ToArray() });
             Assert.Equal("Hi"u8.ToArray(), connector.GetField("web", Home, Title, "en", 1).ValueBytes);
+        }
+
+        [Fact]
+        public void TheProgramsConfigTurnsItsLogOn()
+        {
+            var repository = LogManager.GetRepository(typeof(Utility).Assembly);
+            XmlConfigurator.Configure(repository, new FileInfo(Path.Combine(AppContext.BaseDirectory, "Razl.exe.config")));
+            // The user name and identity (FixFlags.All) cannot be read off Windows.
+            var appender = new MemoryAppender { Fix = FixFlags.Message };
+            Utility.AddLoggingAppender(appender);
+
+            Utility.Log.Info("Starting Sitecore Razl Script Mode");
+
+            Assert.True(repository.Configured);
+            Assert.Contains(appender.GetEvents(), e => e.RenderedMessage == "Starting Sitecore Razl Script Mode");
         }
 
         [Fact]

@@ -106,8 +106,8 @@ namespace SollaRo.Razl.Controllers
                     treeItem.CompareState = ItemCompareState.RightDisconnected;
                 }
 
-                // Only pairs with no state yet are compared, so a reused pair keeps its earlier
-                // result.
+                // Only pairs with no state yet are compared; Map above reset the state of this
+                // pair, so a reused pair is compared again with both sides.
                 if (treeItem.CompareState == ItemCompareState.Unknown)
                 {
                     _compareEngine.CompareSitecoreItem(treeItem, false, false);

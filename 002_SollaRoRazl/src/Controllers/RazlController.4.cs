@@ -413,18 +413,18 @@ namespace SollaRo.Razl.Controllers
 					// This must see the full server list, before filtering, to find tree items
 					// that this side no longer returns.
 					QueueCompareOfMissingItems(existingItems, childItems, side);
-					// From here on childItems holds only items new to the tree; the existing ones
-					// were refreshed above.
-					childItems = childItems.Where(i =>
+					// newItems holds only items new to the tree; childItems stays whole, so that
+					// AddChildItems maps this side onto the pairs already in the tree.
+					var newItems = childItems.Where(i =>
 						{
 							return !existingItems.ContainsKey(i.Id);
 						}).ToList();
 
 					// The other side is queried only for new items and only when it is connected.
 					// Otherwise an empty dictionary makes the lookups below yield null or false.
-					if (_model.RightSitecoreConnection != null && childItems.Any())
+					if (_model.RightSitecoreConnection != null && newItems.Any())
 					{
-						otherSideChildItems = GetOtherSideChildren(_rightSideConnection, _model.RightSitecoreConnection.DatabaseName, childItems.Select(i => i.Id));
+						otherSideChildItems = GetOtherSideChildren(_rightSideConnection, _model.RightSitecoreConnection.DatabaseName, newItems.Select(i => i.Id));
 					}
 					else
 					{
@@ -435,28 +435,29 @@ namespace SollaRo.Razl.Controllers
 				{
 					childItems = _rightSideConnection.GetItems(_model.RightSitecoreConnection.DatabaseName, parentId).ToList();
 					QueueCompareOfMissingItems(existingItems, childItems, side);
-					childItems = childItems.Where(i =>
+					var newItems = childItems.Where(i =>
 						{
 							return !existingItems.ContainsKey(i.Id);
 						}).ToList();
-					if (_model.LeftSitecoreConnection != null && childItems.Any())
+					if (_model.LeftSitecoreConnection != null && newItems.Any())
 					{
-						otherSideChildItems = GetOtherSideChildren(_leftSideConnection, _model.LeftSitecoreConnection.DatabaseName, childItems.Select(i => i.Id));
+						otherSideChildItems = GetOtherSideChildren(_leftSideConnection, _model.LeftSitecoreConnection.DatabaseName, newItems.Select(i => i.Id));
 					}
 					else
 					{
 						otherSideChildItems = new Dictionary<Guid, ItemProperties>();
 					}
 				}
-				// When nothing is new, the method returns before the view dispatch, so the
-				// callback is not invoked and the complete flag is not set here.
+				// When this side has no children, the method returns before the view dispatch, so
+				// the callback is not invoked and the complete flag is not set here.
 				if(!childItems.Any())
 				{
 					return;
 				}
 				_threadDispatcher.ViewDispatch(() =>
 				{
-					// Adds the new pairs, wired to this controller, and then runs the callback.
+					// Maps this side onto the pairs in the tree, adds the new ones wired to this
+					// controller, and then runs the callback.
 					AddChildItems(parentItem, parentItems, side, childItems, existingItems, otherSideChildItems, isCancelled,
 						(sender, args) => PopulateChildren((SitecoreItemPairView)sender),
 						(sender, args) => SelectedChanged((SitecoreItemPairView)sender),

@@ -393,6 +393,7 @@ namespace SollaRo.Razl.Controllers
                                     }
                                 }
 
+                                Model.EnableDatabase = true;
                                 Model.IsBusy = false;
                             }, DispatcherPriority.ApplicationIdle);
                         }

@@ -257,6 +257,7 @@ namespace SollaRo.Razl.ViewModel
 		/// </summary>
 		private void AddConnectionToList(SitecoreConnectionModel connection)
 		{
+			connection.SitecoreDatabaseChanged += OnSitecoreDatabaseChanged;
 			Connections.Add(connection);
 			Utility.Log.Info(connection.LogMessage("Added"));
 			// Sorting builds a new collection and assigns it, which raises the change for binding.

@@ -16,5 +16,11 @@ namespace SollaRo.Razl.Windows
 		{
 			DialogResult = true;
 		}
+
+		// A cancel button with a command does not close the dialog by itself.
+		private void OnCancel(object sender, RoutedEventArgs e)
+		{
+			DialogResult = false;
+		}
 	}
 }

@@ -762,8 +762,10 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 				using (var svc = GetService())
 				{
-					// The call runs as the current Windows user.
-					svc.ClientCredentials.Windows.ClientCredential = CredentialCache.DefaultNetworkCredentials;
+					// The call runs as the current Windows user unless the connection has credentials,
+					// which GetService has put on the client.
+					if (!HasCredentials)
+						svc.ClientCredentials.Windows.ClientCredential = CredentialCache.DefaultNetworkCredentials;
 
 					try
 					{
@@ -832,7 +834,8 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 				using (var svc = GetService())
 				{
-					svc.ClientCredentials.Windows.ClientCredential = CredentialCache.DefaultNetworkCredentials;
+					if (!HasCredentials)
+						svc.ClientCredentials.Windows.ClientCredential = CredentialCache.DefaultNetworkCredentials;
 
 					try
 					{
@@ -880,6 +883,11 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			}
 		}
 
+		private bool HasCredentials
+		{
+			get { return _credentials != null && !string.IsNullOrEmpty(_credentials.Username); }
+		}
+
 		private RazlServiceSoapClient GetService()
 		{
 			// The binding comes from Razl.exe.config beside this assembly, as the cmdlet module builds
@@ -897,7 +905,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 				binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
 			}
 
-			if (_credentials != null && !string.IsNullOrEmpty(_credentials.Username))
+			if (HasCredentials)
 			{
 				if (binding.Security.Mode == BasicHttpSecurityMode.None)
 					binding.Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;

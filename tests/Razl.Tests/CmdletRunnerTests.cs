@@ -22,5 +22,15 @@ namespace Razl.Tests
             Assert.Equal(CompareState.Different, results[Home]);
             Assert.Equal(CompareState.TargetMissing, results[About]);
         }
+
+        [Fact]
+        public void AWalkThatFailsFailsTheCompareInsteadOfTheProcess()
+        {
+            using var server = new ConnectorServerFixture();
+            var master = server.Connect();
+            var missing = server.Connect(database: "missing");
+
+            Assert.ThrowsAny<Exception>(() => CmdletRuntime.Run(new CompareItems { Source = master, Target = missing, RootItemId = new[] { Root } }));
+        }
     }
 }

@@ -26,6 +26,9 @@ namespace Razl.Tests
             Assert.Equal(new[] { "master", "web" }, connector.GetDatabases().Select(d => d.Name));
             connector.SetField("web", Home, Title, "en", 1, new FieldData { FieldID = Title, ValueBytes = "Hi"u8.ToArray() });
             Assert.Equal("Hi"u8.ToArray(), connector.GetField("web", Home, Title, "en", 1).ValueBytes);
+
+            connector.RemoveConnector();
+            Assert.False(Directory.Exists(Path.Combine(server.WebRoot, "_CMP")));
         }
 
         [Fact]

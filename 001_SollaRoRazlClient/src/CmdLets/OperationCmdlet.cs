@@ -82,10 +82,10 @@ namespace SollaRo.RazlClient.CmdLets
                         // Wait throws OperationCanceledException once the task finishes; entries
                         // queued after the last drain are processed below.
                         _operationAdded.Wait(taskComplete.Token);
-                        ProcessQueuedEntries();
-                        // The reset happens outside the lock, so a Set from an enqueue just after
-                        // the drain can be lost. That entry then waits until the next signal.
+                        // Reset before the drain, so a Set from an enqueue during or after the
+                        // drain wakes the next pass.
                         _operationAdded.Reset();
+                        ProcessQueuedEntries();
                     }
                 }
                 catch (OperationCanceledException)

@@ -57,7 +57,7 @@ namespace SollaRo.RazlClient.CmdLets
                 {
                     // Opening with FileMode.Open fails if the file does not exist. The file path
                     // takes precedence over FieldBytes when both are given.
-                    using (var inputStream = File.Open(Filename, FileMode.Open))
+                    using (var inputStream = File.Open(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         WriteVerbose($"Uploading {request.ContentLength} from {Filename}");
                         inputStream.CopyTo(outputStream);

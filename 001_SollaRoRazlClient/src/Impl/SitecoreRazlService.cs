@@ -550,9 +550,10 @@ namespace SollaRo.RazlClient.Impl
             //delete everything in the _CMP folder
             try
             {
-                // Runs even when the web root is empty, in which case the combined path is
-                // relative to the working directory; any failure is ignored.
-                Directory.Delete(Path.Combine(this.WebServerRoot, SERVICE_FOLDER), true);
+                if (!string.IsNullOrEmpty(this.WebServerRoot))
+                {
+                    Directory.Delete(Path.Combine(this.WebServerRoot, SERVICE_FOLDER), true);
+                }
             }
             catch (Exception)
             {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -58,8 +59,8 @@ namespace SollaRo.Razl.Behaviors
         private static void UpdateStackPanelMaxWidth(ListBox listBox, StackPanel stackPanelBlock)
         {
             // Half of the list width left after a 93-pixel allowance, minus the panel's left
-            // margin; a width of 493 with a margin of 10 gives 190.
-            stackPanelBlock.MaxWidth = ((listBox.ActualWidth - 93) / 2) - stackPanelBlock.Margin.Left;
+            // margin; a width of 493 with a margin of 10 gives 190, and a narrower list gives 0.
+            stackPanelBlock.MaxWidth = Math.Max(0, ((listBox.ActualWidth - 93) / 2) - stackPanelBlock.Margin.Left);
         }
 
 

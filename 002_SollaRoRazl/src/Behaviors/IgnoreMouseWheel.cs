@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace SollaRo.Razl.Behaviors
 {
@@ -40,20 +41,21 @@ namespace SollaRo.Razl.Behaviors
         }
 
         /// <summary>
-        /// Marks the preview as handled and raises a fresh MouseWheel event from the same element,
-        /// so the element's own wheel handling is skipped and the event bubbles to its parents
-        /// instead.
+        /// Marks the preview as handled and raises a fresh MouseWheel event on the element's visual
+        /// parent, so the element's own wheel handling is skipped and the event bubbles from its
+        /// parent instead.
         /// </summary>
         private static void PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
             e.Handled = true;
             var eventArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
             eventArg.RoutedEvent = UIElement.MouseWheelEvent;
+            eventArg.Source = sender;
 
-            UIElement element = sender as UIElement;
+            UIElement element = VisualTreeHelper.GetParent((DependencyObject)sender) as UIElement;
             // A new args object is needed because the handled preview args cannot be raised again
             // as a different routed event.
-            element.RaiseEvent(eventArg);
+            element?.RaiseEvent(eventArg);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using SollaRo.Razl.Domain.Sitecore;
 using SollaRo.Razl.Models;
 using SollaRo.Razl.Services;
@@ -42,6 +44,7 @@ namespace SollaRo.Razl.CompareEngine
         private bool _abortSearch = false;
         private CancelManager _cancelManager;
         private int _itemCompareCount = 0;
+        private Exception _walkException;
 
         private readonly IOperationLogger _logger;
 
@@ -90,6 +93,10 @@ namespace SollaRo.Razl.CompareEngine
 
             WaitForCompletion();
 
+            // A walk that failed fails the compare on the calling thread.
+            if (_walkException != null)
+                ExceptionDispatchInfo.Capture(_walkException).Throw();
+
             if (!_abortSearch)
             {
                 // Both threads have joined, so no lock is needed here.
@@ -106,7 +113,16 @@ namespace SollaRo.Razl.CompareEngine
         {
             Utility.Log.Info("Deep Compare Start " + side);
 
-            CompareChildItemDetails(startingItemId, side, connector, database);
+            try
+            {
+                CompareChildItemDetails(startingItemId, side, connector, database);
+            }
+            catch (Exception ex)
+            {
+                // Kept for the calling thread, and the other walk is stopped.
+                _walkException = ex;
+                _abortSearch = true;
+            }
 
             Utility.Log.Info("Deep Compare end" + side);
         }
@@ -162,9 +178,10 @@ namespace SollaRo.Razl.CompareEngine
                 // Both sides increment the counter, so halving it gives roughly the number of
                 // pairs compared. For example, 40 increments show "20 items". Status is posted on
                 // every 20th increment.
-                if (++_itemCompareCount % 20 == 0)
+                var itemCompareCount = Interlocked.Increment(ref _itemCompareCount);
+                if (itemCompareCount % 20 == 0)
                 {
-                    OnStatusChange("Deep Compared {0} items".Formatted(_itemCompareCount / 2));
+                    OnStatusChange("Deep Compared {0} items".Formatted(itemCompareCount / 2));
                 }
 
                 // The walk is depth-first, and children are fetched outside the lock.

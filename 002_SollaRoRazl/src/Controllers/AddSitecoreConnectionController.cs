@@ -250,13 +250,14 @@ namespace SollaRo.Razl.Controllers
                 if (string.IsNullOrEmpty(pickFile.FileName))
                     return;
 
-                Model = Utility.ImportConnection(pickFile.FileName);
+                var imported = Utility.ImportConnection(pickFile.FileName);
                 // A null result means the file could not be read as a connection, and the wizard
-                // stays open.
-                if (Model == null)
+                // stays open with its model.
+                if (imported == null)
                     Utility.ShowMessage(Strings.InvalidConnectionFile, MessageBoxButton.OK, MessageBoxImage.Error);
                 else
                 {
+                    Model = imported;
                     _dlg.DialogResult = true;
                     _dlg.Close();
                 }

@@ -174,12 +174,12 @@ namespace SollaRo.Razl.Controllers
         {
             // update the connection
             this._originalConnection.Name = this.Model.Name;
-            // Model.Database must be set when accepting, since its Name is read. InstallAsAPackage
-            // is not copied back.
+            // With no database selected, the connection keeps its database name.
             this._originalConnection.ReadOnlyConnection = this.Model.ReadOnlyConnection;
             this._originalConnection.Url = this.Model.Url;
+            this._originalConnection.InstallAsAPackage = this.Model.InstallAsAPackage;
             this._originalConnection.WebRootPath = this.Model.WebRootPath;
-            this._originalConnection.DatabaseName = this.Model.Database.Name;
+            this._originalConnection.DatabaseName = this.Model.Database?.Name ?? this.Model.DatabaseName;
             this._originalConnection.AccessGuid = this.Model.AccessGuid;
             this._originalConnection.WriteThreads = this.Model.WriteThreads;
             this._originalConnection.ReadThreads = this.Model.ReadThreads;

@@ -174,8 +174,8 @@ namespace SollaRo.Razl.Controllers
 
             this.Model.Log = _log.ToString();
 
-            // And start listening for more events
-            appender.EventAdded += (sender, args) =>
+            // And start listening for more events, until the window closes
+            EventHandler eventAdded = (sender, args) =>
                 {
                     // The event text arrives as the sender, not in the args. A sender that is not
                     // a string becomes null and adds an empty line.
@@ -184,6 +184,8 @@ namespace SollaRo.Razl.Controllers
                     // always gets the full log.
                     this.Model.Log = _log.ToString();
                 };
+            appender.EventAdded += eventAdded;
+            _dlg.Closing += (o, e) => appender.EventAdded -= eventAdded;
 
             // Handle closing event to store form size settings
             _dlg.Closing += (sender, args) =>

@@ -107,18 +107,20 @@ namespace SollaRo.Razl.Controllers
 					return;
 				}
 
-				// Overrides the cursor set above with the oldest listed entry, taken before the
-				// conversion to local time below.
-				_lastHistoryDate = historyEntries.OrderBy(x => x.Date).First().Date;
+				// An open-ended scan overrides the cursor set above with the oldest listed entry,
+				// taken before the conversion to local time below.
+				if (!from.HasValue)
+					_lastHistoryDate = historyEntries.OrderBy(x => x.Date).First().Date;
 
 				if (cancellationToken)
 					return;
 
 				if (historyEntries.Any())
 				{
-					// Newest first: the append path adds a separator whenever the day falls below
-					// that of the last entry.
-					foreach (var item in historyEntries.OrderByDescending(x => x.Date))
+					// Appending goes newest first: a separator is added whenever the day falls below
+					// that of the last entry. Prepending goes oldest first, each entry going on top
+					// of the older ones under its day's separator.
+					foreach (var item in prepend ? historyEntries.OrderBy(x => x.Date) : historyEntries.OrderByDescending(x => x.Date))
 					{
                         if (cancellationToken)
                             return;

@@ -200,8 +200,8 @@ namespace SollaRo.Razl.Controllers
                                 (viewItem) =>
                                 {
                                     // The view pair is assigned through the view dispatcher at
-                                    // ApplicationIdle priority. The assignment may not have
-                                    // happened yet when the code below reads ItemViewPair.
+                                    // ApplicationIdle priority; ViewDispatch returns once the
+                                    // assignment has run, so the code below reads the new pair.
                                     _threadDispatcher.ViewDispatch(() => toOpen.Target.ItemViewPair = (viewItem as SitecoreItemPairView), DispatcherPriority.ApplicationIdle);
                                     if (toOpen.OpenComplete != null)
                                     {

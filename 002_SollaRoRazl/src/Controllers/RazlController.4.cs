@@ -625,14 +625,19 @@ namespace SollaRo.Razl.Controllers
 			{
 				var referenced = connection.GetReferencedItems(database, treeItem.ItemId, args.Side);
 				// The other side is only filled when it is connected and still empty, and its
-				// query is tagged with the opposite side.
+				// query is tagged with the opposite side. It is added on the view thread.
+				IEnumerable<SitecoreItemPair> otherSideReferenced = null;
 				if(otherSideConnection != null && !otherSideReferencedCollection.Any())
 				{
-					otherSideReferencedCollection.AddRange(otherSideConnection.GetReferencedItems(otherSideDatabase, treeItem.ItemId, args.Side == Side.Left ? Side.Right : Side.Left));
+					otherSideReferenced = otherSideConnection.GetReferencedItems(otherSideDatabase, treeItem.ItemId, args.Side == Side.Left ? Side.Right : Side.Left);
 				}
 				var referred = connection.GetReferredItems(database, treeItem.ItemId, args.Side);
 				_threadDispatcher.ViewDispatch(() =>
 				{
+					if (otherSideReferenced != null)
+					{
+						otherSideReferencedCollection.AddRange(otherSideReferenced);
+					}
 					// Results are de-duplicated with SitecoreItemComparer and wired for navigation
 					// in both directions.
 					foreach (var referencedItem in referenced.Distinct(new SitecoreItemComparer()))

@@ -559,6 +559,7 @@ namespace SollaRo.Razl.Controllers
                                             CompareState = FieldCompareState.Same,
                                             IsHidable = true
                                         };
+                        sharedFolder.AddOperation += AddOperation;
                         fieldsFolder.Items.Add(sharedFolder);
                     }
                     sharedFolder.RightName = "Shared";

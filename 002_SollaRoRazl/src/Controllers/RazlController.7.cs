@@ -477,33 +477,27 @@ namespace SollaRo.Razl.Controllers
     /// <summary>
     /// Looks up the left database first and asks the right one only when the left returns null.
     /// Misses are cached as null too, so an ID found on neither side is not queried again on every
-    /// call. The second ContainsKey inside the lock stops two threads that both missed from adding
-    /// the same key, which would make Add throw.
+    /// call. The check, the add and the read run under one lock, so no thread reads the cache while
+    /// another adds to it.
     /// </summary>
     public string GetGuidPath(Guid itemId)
     {
-      if (!_guidPathCache.ContainsKey(itemId))
-      {
-        lock(_guidPathCacheLock)
-        {
-          if (!_guidPathCache.ContainsKey(itemId))
-          {
-            var item = _leftSideConnection.GetItemProperties(Model.LeftSitecoreConnection.DatabaseName, itemId) ?? 
-                       _rightSideConnection.GetItemProperties(Model.RightSitecoreConnection.DatabaseName, itemId);
-            if (item != null)
-            {
-              _guidPathCache.Add(itemId, item.Path);
-            }
-            else
-            {
-              // Remember that the item does not exist to not scan all connections again and again
-              _guidPathCache.Add(itemId, null);
-            }
-          }
-        }
-      }
       lock(_guidPathCacheLock)
       {
+        if (!_guidPathCache.ContainsKey(itemId))
+        {
+          var item = _leftSideConnection.GetItemProperties(Model.LeftSitecoreConnection.DatabaseName, itemId) ?? 
+                     _rightSideConnection.GetItemProperties(Model.RightSitecoreConnection.DatabaseName, itemId);
+          if (item != null)
+          {
+            _guidPathCache.Add(itemId, item.Path);
+          }
+          else
+          {
+            // Remember that the item does not exist to not scan all connections again and again
+            _guidPathCache.Add(itemId, null);
+          }
+        }
         return _guidPathCache[itemId];
       }
     }

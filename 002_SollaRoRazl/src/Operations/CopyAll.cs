@@ -331,17 +331,14 @@ namespace SollaRo.Razl.Operations
         {
             _readQueue.Enqueue(item);
 
-            // The unlocked count is a fast path. The count is repeated under the lock so two
-            // callers cannot both start a worker past the ReadThreads cap. Only tasks not yet
-            // completed count toward the cap.
-            if (_readQueueTasks.Where(t => !t.IsCompleted).Count() < SourceConnectionDetails.ReadThreads)
+            // The count is taken under the lock, so two callers cannot both start a worker past
+            // the ReadThreads cap and no caller reads the list while another adds to it. Only
+            // tasks not yet completed count toward the cap.
+            lock (_readQueueListLock)
             {
-                lock (_readQueueListLock)
+                if (_readQueueTasks.Where(t => !t.IsCompleted).Count() < SourceConnectionDetails.ReadThreads)
                 {
-                    if (_readQueueTasks.Where(t => !t.IsCompleted).Count() < SourceConnectionDetails.ReadThreads)
-                    {
-                        _readQueueTasks.Add(Task.Factory.StartNew(() => ProcessReadQueue(dispatcher)));
-                    }
+                    _readQueueTasks.Add(Task.Factory.StartNew(() => ProcessReadQueue(dispatcher)));
                 }
             }
 
@@ -371,7 +368,7 @@ namespace SollaRo.Razl.Operations
                     }
                     // The retry budget is reset after every pass that does not throw, so it counts
                     // consecutive failures only. For example, 2 retries × 4 ReadThreads gives 8.
-                    _readQueueRetryErrorCount = NUM_RETRIES * TargetConnectionDetails.ReadThreads;
+                    _readQueueRetryErrorCount = NUM_RETRIES * SourceConnectionDetails.ReadThreads;
                     _addToReadQueueEvent.WaitOne(500);
                 }
             }
@@ -455,7 +452,7 @@ namespace SollaRo.Razl.Operations
                     if (!LightningMode)
                     {
                         AddToWriteQueue(dispatcher,
-                            new QueueItemProperties() { ItemProperties = child, ItemCompletePercent = 0 });
+                            new QueueItemProperties() { ItemProperties = child, ItemCompletePercent = percentCompletion / 2 });
                     }
                     else if (targetItem == null || targetItem.ItemCrc != child.ItemCrc)
                     {
@@ -478,10 +475,9 @@ namespace SollaRo.Razl.Operations
                     }
                     else
                     {
-                        // targetItem is only set in lightning mode, so this runs in merge mode
-                        // too. A source leaf whose target copy has children gets all of those
-                        // target children queued for deletion.
-                        if (targetItem != null && targetItem.HasChildren)
+                        // With Overwrite, a source leaf whose target copy has children gets all
+                        // of those target children queued for deletion; a merge keeps them.
+                        if (Overwrite && targetItem != null && targetItem.HasChildren)
                             TargetConnection.GetItems(TargetConnectionDetails.DatabaseName, targetItem.Id).ToList()
                                 .ForEach(i =>
                                 {
@@ -506,14 +502,11 @@ namespace SollaRo.Razl.Operations
         {
             _writeQueue.Enqueue(item);
 
-            if (_writeQueueTasks.Where(t => !t.IsCompleted).Count() < TargetConnectionDetails.WriteThreads)
+            lock (_writeQueueListLock)
             {
-                lock (_writeQueueListLock)
+                if (_writeQueueTasks.Where(t => !t.IsCompleted).Count() < TargetConnectionDetails.WriteThreads)
                 {
-                    if (_writeQueueTasks.Where(t => !t.IsCompleted).Count() < TargetConnectionDetails.WriteThreads)
-                    {
-                        _writeQueueTasks.Add(Task.Factory.StartNew(() => ProcessWriteQueue(dispatcher)));
-                    }
+                    _writeQueueTasks.Add(Task.Factory.StartNew(() => ProcessWriteQueue(dispatcher)));
                 }
             }
 
@@ -655,14 +648,11 @@ namespace SollaRo.Razl.Operations
         {
             _deleteQueue.Enqueue(item);
 
-            if (_deleteQueueTasks.Where(t => !t.IsCompleted).Count() < DELETE_QUEUE_THREADS)
+            lock (_deleteQueueListLock)
             {
-                lock (_deleteQueueListLock)
+                if (_deleteQueueTasks.Where(t => !t.IsCompleted).Count() < DELETE_QUEUE_THREADS)
                 {
-                    if (_deleteQueueTasks.Where(t => !t.IsCompleted).Count() < DELETE_QUEUE_THREADS)
-                    {
-                        _deleteQueueTasks.Add(Task.Factory.StartNew(() => ProcessDeleteQueue(dispatcher)));
-                    }
+                    _deleteQueueTasks.Add(Task.Factory.StartNew(() => ProcessDeleteQueue(dispatcher)));
                 }
             }
 
@@ -774,12 +764,18 @@ namespace SollaRo.Razl.Operations
                 if (queue.Any())
                     Thread.Sleep(500);
 
-                if (Task.WaitAll(taskList.ToArray(), 500))
+                Task[] tasks;
+                lock (listLock)
+                {
+                    tasks = taskList.ToArray();
+                }
+
+                if (Task.WaitAll(tasks, 500))
                     break;
                              
                 // Completed tasks are pruned under the same lock AddTo* uses, so the list is not
                 // changed during the check-and-add there.
-                if (taskList.Where(t => t.IsCompleted).Any())
+                if (tasks.Where(t => t.IsCompleted).Any())
                 {
                     lock (listLock)
                     {

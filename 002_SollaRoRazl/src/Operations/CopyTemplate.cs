@@ -110,15 +110,15 @@ namespace SollaRo.Razl.Operations {
         /// </param>
         /// <param name="template">The <see cref="ISitecoreItemPair"/> to migrate.</param>
         private void MigrateTemplate(IThreadDispatcher dispatcher, ISitecoreItemPair template) {
-            // Templates whose path on the Side side starts with the System templates prefix are
-            // not copied, and their base templates are not followed either. The test is
-            // case-sensitive.
-            if (Side == Side.Left ? template.LeftPath.StartsWith("/sitecore/templates/System") : template.RightPath.StartsWith("/sitecore/templates/System")) {
+            // Templates whose path on the source side (opposite Side) starts with the System
+            // templates prefix are not copied, and their base templates are not followed either.
+            // The test is case-sensitive.
+            if (Side == Side.Left ? template.RightPath.StartsWith("/sitecore/templates/System") : template.LeftPath.StartsWith("/sitecore/templates/System")) {
                 return;
             }
 
             // create the operation to copy all the fields, etc...  
-            CopyAll copyOp = new CopyAll(template, Side == Side.Left ? template.LeftPath : template.RightPath, template.ItemId, Side, _overwrite);
+            CopyAll copyOp = new CopyAll(template, Side == Side.Left ? template.RightPath : template.LeftPath, template.ItemId, Side, _overwrite);
             copyOp.SourceConnection = SourceConnection;
             copyOp.TargetConnection = TargetConnection;
             copyOp.SourceConnectionDetails = SourceConnectionDetails;
@@ -128,13 +128,12 @@ namespace SollaRo.Razl.Operations {
             AdditionalItemsToRefresh.Add(copyOp.ItemId);
             AdditionalItemsToRefresh.AddRange(copyOp.AdditionalItemsToRefresh);
 
-            // The base template list is read from the source's shared fields. It is a
-            // '|'-separated list of ids. Each entry must parse as a Guid, and an empty field value
-            // splits into one empty entry, which new Guid rejects with an exception.
+            // With includeBase, the base template list is read from the source's shared fields.
+            // It is a '|'-separated list of ids, and empty entries are skipped.
             FieldInfo baseTemplate = SourceConnection.GetItemDetails(SourceConnectionDetails.DatabaseName, template.ItemId, true).SharedFields.FirstOrDefault(x => x.Id == _baseTemplateFieldId);
 
-            if (baseTemplate != null) {
-                foreach (string val in baseTemplate.Value.Split('|')) {
+            if (_includeBase && baseTemplate != null) {
+                foreach (string val in baseTemplate.Value.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)) {
                     SitecoreItemPairView item = GetItem(new Guid(val));
 
                     // Depth-first recursion with no record of visited templates: a base reached

@@ -69,8 +69,11 @@ namespace SollaRo.Razl.Operations
 					AdditionalItemsToRefresh.Add(_owner.RightParentId);
 				AdditionalItemsToRefresh.Add(_owner.ItemId);
 
-                // Runs the parent check and resets Cancelled before the move.
+                // Runs the parent check and resets Cancelled before the move; a cancel during the
+                // check stops the move.
                 base.Execute(dispatcher);
+				if (Cancelled)
+					return;
 
 				OnStatusChange(Strings.STATUS_Operation_MoveItem_Started.Formatted(ItemId, ItemPath, SourceConnectionDetails.Name, TargetConnectionDetails.Name));
 

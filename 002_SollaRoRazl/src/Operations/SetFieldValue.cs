@@ -128,6 +128,9 @@ namespace SollaRo.Razl.Operations
 									CopyStream(i, o, input.ContentLength);
 								}
 							}
+							// A cancelled copy is not completed.
+							if (Cancelled)
+								return;
 							// Getting the response completes the upload. Its body is read to the
 							// end and thrown away.
 							using (var wr = write.GetResponse())

@@ -128,34 +128,34 @@ namespace SollaRo.Razl.Services
 
         public void QueuedThreadDispatch(object queueOwner, Action function)
         {
-            // Checked again under the lock, so only one QueueInfo is created per owner.
-            if (!_threadQueues.ContainsKey(queueOwner))
+            // The owner's queue is looked up and created under the lock, so only one QueueInfo is
+            // created per owner and a cancel cannot remove it during the lookup.
+            QueueInfo ownerQueue;
+            lock (_threadQueues)
             {
-                lock (_threadQueues)
+                if (!_threadQueues.ContainsKey(queueOwner))
                 {
-                    if (!_threadQueues.ContainsKey(queueOwner))
+                    var queueInfo = new QueueInfo(this);
+                    // On any cancel request the owner's queue is removed and the handler
+                    // unsubscribes itself. The next dispatch for that owner then starts a
+                    // fresh queue.
+                    queueInfo.CancelOperation = (Object sender, EventArgs args) =>
                     {
-                        var queueInfo = new QueueInfo(this);
-                        // On any cancel request the owner's queue is removed and the handler
-                        // unsubscribes itself. The next dispatch for that owner then starts a
-                        // fresh queue.
-                        queueInfo.CancelOperation = (Object sender, EventArgs args) =>
+                        lock (_threadQueues)
                         {
-                            lock (_threadQueues)
-                            {
-                                _threadQueues.Remove(queueOwner);
-                                this.CancelManager.Cancelling -= queueInfo.CancelOperation;
-                            }
-                        };
-                        this.CancelManager.Cancelling += queueInfo.CancelOperation;
+                            _threadQueues.Remove(queueOwner);
+                            this.CancelManager.Cancelling -= queueInfo.CancelOperation;
+                        }
+                    };
+                    this.CancelManager.Cancelling += queueInfo.CancelOperation;
 
-                        _threadQueues.Add(queueOwner, queueInfo);
+                    _threadQueues.Add(queueOwner, queueInfo);
 
-                    }
                 }
+                ownerQueue = _threadQueues[queueOwner];
             }
 
-            _threadQueues[queueOwner].AddAction(function);
+            ownerQueue.AddAction(function);
         }
 
         /// <summary>
@@ -219,8 +219,9 @@ namespace SollaRo.Razl.Services
 
                         lock (_queue)
                         {
-                            _queue.Clear();
                             IsRunning = false;
+                            // An action added after the last count check starts the next drain.
+                            if (_queue.Count > 0) Run();
                         }
                     }
                 });

@@ -1,12 +1,14 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace SollaRo.Razl.Support
 {
   /// <summary>
-  /// Only adds are locked. Reads go unlocked straight to the Dictionary base.
+  /// Only adds are locked. Reads go unlocked straight to the ConcurrentDictionary base, which
+  /// is safe to read while another thread adds.
   /// </summary>
-  internal class ThreadSafeAddDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+  internal class ThreadSafeAddDictionary<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
   {
     private readonly object lockObject = new object();
 
@@ -20,7 +22,7 @@ namespace SollaRo.Razl.Support
           // Checked again under the lock, so concurrent callers add once and never hit a
           // duplicate-key exception.
           if (!base.ContainsKey(key))
-            base.Add(key, value);
+            base.TryAdd(key, value);
         }
       }
     }

@@ -191,7 +191,7 @@ namespace SollaRo.Razl.Support
 
     public static Dictionary<string, List<string>> GetDependencyMappings(Type type)
     {
-      // Read without a lock; only adds go through the lock.
+      // Read without a lock; the concurrent dictionary may be read during an add.
       if (typeDependencyMappings.ContainsKey(type))
         return typeDependencyMappings[type];
       return null;

@@ -300,8 +300,9 @@ namespace SollaRo.Razl.ViewModel
 					break;
 			}
 
+			// A side without the field copies empty text.
 			Clipboard.Clear();
-			Clipboard.SetText(value);
+			Clipboard.SetText(value ?? string.Empty);
 		}
 
 		protected void OnOperationToLeft()

@@ -151,7 +151,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 			try 
 			{
-				Directory.Delete(Path.Combine(WebServerRoot, SERVICE_FOLDER));
+				Directory.Delete(Path.Combine(WebServerRoot, SERVICE_FOLDER), true);
 			} 
 			catch (Exception) 
 			{

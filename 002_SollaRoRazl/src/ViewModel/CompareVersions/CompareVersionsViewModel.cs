@@ -446,7 +446,7 @@ namespace SollaRo.Razl.ViewModel.CompareVersions
 
         public bool CanDoLeftOperation(object param)
         {
-            return _leftVersion.SitecoreItem == null || _leftVersion.SitecoreItem.CanDoLeftOperation();
+            return _leftVersion != null && (_leftVersion.SitecoreItem == null || _leftVersion.SitecoreItem.CanDoLeftOperation());
         }
 
         private void DoOperationToLeft(object param)
@@ -486,7 +486,7 @@ namespace SollaRo.Razl.ViewModel.CompareVersions
 
         public bool CanDoRightOperation(object param)
         {
-            return _rightVersion.SitecoreItem == null || _rightVersion.SitecoreItem.CanDoRightOperation();
+            return _rightVersion != null && (_rightVersion.SitecoreItem == null || _rightVersion.SitecoreItem.CanDoRightOperation());
         }
 
         private void DoOperationToRight(object param)

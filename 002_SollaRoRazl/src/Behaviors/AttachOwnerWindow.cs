@@ -14,7 +14,7 @@ namespace SollaRo.Razl.Behaviors
             return (IViewOwnerWindow)obj.GetValue(RegisterWindowProperty);
         }
 
-        public static void SetRegisterWindow(DependencyObject obj, bool value)
+        public static void SetRegisterWindow(DependencyObject obj, IViewOwnerWindow value)
         {
             obj.SetValue(RegisterWindowProperty, value);
         }

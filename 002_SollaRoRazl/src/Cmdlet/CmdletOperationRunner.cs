@@ -67,15 +67,18 @@ namespace SollaRo.Razl.Cmdlet
             operation.Parameters.AddParameter("lightningMode", lightningMode.ToString());
             operation.Parameters.AddParameter("continueOnError", continueOnError.ToString());
 
-            this.CancelOperationEvent += (object o, EventArgs s) =>
+            // Subscribed for this run only; the runner may run several operations in turn.
+            EventHandler cancelOperation = (object o, EventArgs s) =>
             {
                 runner.CancelOperation();
             };
+            this.CancelOperationEvent += cancelOperation;
 
             runner.Logger = logger;
             // Runs synchronously; cancellation must come from another thread through
             // CancelOperation.
             runner.Run(operation);
+            this.CancelOperationEvent -= cancelOperation;
         }
 
         /// <summary>
@@ -138,13 +141,15 @@ namespace SollaRo.Razl.Cmdlet
             // The runner takes a recycle flag, so permanent deletion is passed in as its inverse.
             operation.Parameters.AddParameter("recycle", (!permanentlyDelete).ToString());
 
-            this.CancelOperationEvent += (object o, EventArgs s) =>
+            EventHandler cancelOperation = (object o, EventArgs s) =>
             {
                 runner.CancelOperation();
             };
+            this.CancelOperationEvent += cancelOperation;
 
             runner.Logger = logger;
             runner.Run(operation);
+            this.CancelOperationEvent -= cancelOperation;
         }
 
         /// <summary>
@@ -182,13 +187,15 @@ namespace SollaRo.Razl.Cmdlet
 
             operation.Parameters.AddParameter("itemId", itemId.ToString());
 
-            this.CancelOperationEvent += (object o, EventArgs s) =>
+            EventHandler cancelOperation = (object o, EventArgs s) =>
             {
                 runner.CancelOperation();
             };
+            this.CancelOperationEvent += cancelOperation;
 
             runner.Logger = logger;
             runner.Run(operation);
+            this.CancelOperationEvent -= cancelOperation;
         }
 
         /// <summary>
@@ -252,12 +259,14 @@ namespace SollaRo.Razl.Cmdlet
                 operation.Parameters.AddParameter("targetLanguageId", targetLanguageId);
             }
 
-            this.CancelOperationEvent += (object o, EventArgs s) =>
+            EventHandler cancelOperation = (object o, EventArgs s) =>
             {
                 runner.CancelOperation();
             };
+            this.CancelOperationEvent += cancelOperation;
             runner.Logger = logger;
             runner.Run(operation);
+            this.CancelOperationEvent -= cancelOperation;
         }
 
         /// <summary>
@@ -267,7 +276,8 @@ namespace SollaRo.Razl.Cmdlet
         public IEnumerable<DeepCompareResult> DeepCompare(IOperationLogger logger, RazlConnection source, RazlConnection target, Guid itemId)
         {
             var cancelMgr = new CancelManager();
-            this.CancelOperationEvent += (object s, EventArgs a) => cancelMgr.RequestCancel(s);
+            EventHandler cancelOperation = (object s, EventArgs a) => cancelMgr.RequestCancel(s);
+            this.CancelOperationEvent += cancelOperation;
             var foundItems = new ConcurrentQueue<DeepCompareResult>();
             var deepCompare = new Razl.CompareEngine.DeepCompareEngine(cancelMgr, logger);
 
@@ -292,6 +302,7 @@ namespace SollaRo.Razl.Cmdlet
             tgt.InitConnector(target.SitecoreWebUrl, null, target.AccessGuid, target.ReadOnly, target.Credentials);
 
             deepCompare.DeepCompareItem(itemId, src, source.DatabaseName, tgt, target.DatabaseName);
+            this.CancelOperationEvent -= cancelOperation;
 
             return foundItems.ToList();
         }

@@ -502,9 +502,9 @@ namespace SollaRo.Razl.Controllers
 		private void Model_SitecoreServerChanged(object sender, EventArgs e)
 		{
 			// A new server URL can swap the access key, and it voids an earlier test on the
-			// details step.
+			// details or package location step.
 			CheckForExistingConnection();
-			if (Model.State == SitecoreConnectionModel.ConnectionState.ConnectionDetails)
+			if (Model.State == SitecoreConnectionModel.ConnectionState.ConnectionDetails || Model.State == SitecoreConnectionModel.ConnectionState.PackageLocation)
 				Model.CanAdvance = false;
 		}
 		#endregion

@@ -21,6 +21,24 @@ namespace SollaRo.Razl.Controllers
         public delegate void SwitchViewDelegate(SwitchViewEventArgs args, object sender);
 
         /// <summary>
+        /// Unsubscribes the item filter handlers of pairs that leave the tree, and of their loaded
+        /// children.
+        /// </summary>
+        private void ReleaseItemFilterHandlers(IEnumerable<ISplittableTreeItem> items)
+        {
+            foreach (var pair in items.OfType<SitecoreItemPairView>())
+            {
+                if (_itemFilterHandlers.TryGetValue(pair, out var handler))
+                {
+                    ItemFilterUpdated -= handler;
+                    _itemFilterHandlers.Remove(pair);
+                }
+                if (pair.IsPopulated)
+                    ReleaseItemFilterHandlers(pair.Items);
+            }
+        }
+
+        /// <summary>
         /// Merges one side's children into the paired tree under parentItems. A pair already in
         /// existingItems is reused, so the second side's data lands on the same row. The callback
         /// runs only if the loop is not cancelled.
@@ -59,12 +77,15 @@ namespace SollaRo.Razl.Controllers
                     treeItem.Owner = parentItems;
                     treeItem.Model = _model;
 
-                    // Each new pair is re-compared from scratch whenever the item filter changes.
-                    ItemFilterUpdated += (o, e) =>
+                    // Each new pair is re-compared from scratch whenever the item filter changes,
+                    // until it leaves the tree (ReleaseItemFilterHandlers).
+                    EventHandler filterUpdated = (o, e) =>
                     {
                         treeItem.CompareState = ItemCompareState.Unknown;
                         _compareEngine.CompareSitecoreItem(treeItem, false, false);
                     };
+                    _itemFilterHandlers[treeItem] = filterUpdated;
+                    ItemFilterUpdated += filterUpdated;
 
                     parentItems.Add(treeItem);
                 }
@@ -153,6 +174,8 @@ namespace SollaRo.Razl.Controllers
                         duplicateCheck = true;
                     }
 
+                    // Subscribed once, however many runs the operation stays queued for.
+                    operation.StatusChange -= OnStatusChange;
                     operation.StatusChange += OnStatusChange;
 
                     if (doAll || operation.IsSelected)
@@ -183,6 +206,7 @@ namespace SollaRo.Razl.Controllers
                                 Log.Error("Failed operation", ex);
                                 operation.OperationFailed = true;
                                 operation.Progress = 100;
+                                _cancelManager.Cancelling -= operation.OnCancel;
                                 throw;
                             }
 

@@ -152,8 +152,12 @@ namespace SollaRo.Razl.Controllers
 
                         lock (_itemOpenWorkerLock)
                         {
+                            // Found empty, the worker is cleared under the same lock, so the next
+                            // QueueItemOpen starts a new one.
                             if (_itemsToOpenWorkQueue.Any())
                                 toOpen = _itemsToOpenWorkQueue.Dequeue();
+                            else
+                                _itemOpenWorker = null;
                         }
 
                         if (toOpen == null)
@@ -230,10 +234,12 @@ namespace SollaRo.Razl.Controllers
             finally
             {
                 // Clearing the reference under the lock lets the next QueueItemOpen start a fresh
-                // worker after this one exits for any reason, including an exception.
+                // worker after this one exits for any reason, including an exception. A newer
+                // worker's reference is kept.
                 lock (_itemOpenWorkerLock)
                 {
-                    _itemOpenWorker = null;
+                    if (_itemOpenWorker == Thread.CurrentThread)
+                        _itemOpenWorker = null;
                 }
             }
         }
@@ -280,7 +286,10 @@ namespace SollaRo.Razl.Controllers
                 Model.RightSitecoreConnection = null;
 
                 if (Model.Items != null)
+                {
+                    ReleaseItemFilterHandlers(Model.Items);
                     Model.Items.Clear();
+                }
 
                 if (Model.Fields != null)
                     Model.Fields.Clear();

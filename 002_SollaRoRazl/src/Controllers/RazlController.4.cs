@@ -395,6 +395,7 @@ namespace SollaRo.Razl.Controllers
 				{
 					lock (_populateChildrenLock)
 					{
+						ReleaseItemFilterHandlers(duplicateItems);
 						foreach (var duplicateItem in duplicateItems)
 						{
 							parentItems.Remove(duplicateItem);

@@ -192,6 +192,7 @@ namespace SollaRo.Razl.Controllers
             // Children are reloaded only when the item already has a child collection.
             if (item.Items != null)
             {
+                ReleaseItemFilterHandlers(item.Items);
                 item.Items.Clear();
                 PopulateChildren(item);
             }
@@ -431,6 +432,7 @@ namespace SollaRo.Razl.Controllers
 
             _threadDispatcher.ViewDispatch(() =>
                 {
+                    ReleaseItemFilterHandlers(itemsToRemove);
                     itemsToRemove.ForEach(i =>
                                                         {
                                                             if (_itemPairById.ContainsKey(i.ItemId))
@@ -481,6 +483,8 @@ namespace SollaRo.Razl.Controllers
 
                         _threadDispatcher.ViewDispatch(() =>
                                                            {
+                                                               _fieldTreeSettingsHandlers.ForEach(handler => Properties.Settings.Default.SettingsSaving -= handler);
+                                                               _fieldTreeSettingsHandlers.Clear();
                                                                _model.Fields = new ObservableCollection<ISplittableTreeItem>();
                                                                PopulateProperties(item, _model.Fields, leftItemDetails, rightItemDetails);
                                                                PopulateFields(item, _model.Fields, leftItemDetails, rightItemDetails, ignoreBlobs);

@@ -84,6 +84,7 @@ namespace SollaRo.Razl.Controllers
 					// on every later save.
 					updateFilter(null, null);
 					Properties.Settings.Default.SettingsSaving += updateFilter;
+					_fieldTreeSettingsHandlers.Add(updateFilter);
 
 					fieldsFolder.Items.Add(languageFolder);
 					// Keyed by language id alone, so a later call with the same dictionary reuses
@@ -121,6 +122,7 @@ namespace SollaRo.Razl.Controllers
 
 						updateFilter(null, null);
 						Properties.Settings.Default.SettingsSaving += updateFilter;
+						_fieldTreeSettingsHandlers.Add(updateFilter);
 
 						languageFolder.Items.Add(unversionedFolder);
 						fieldFolderMatcher.Add(unversionedFolderKey, unversionedFolder);
@@ -195,6 +197,7 @@ namespace SollaRo.Razl.Controllers
 
 							updateFilter(null, null);
 							Properties.Settings.Default.SettingsSaving += updateFilter;
+							_fieldTreeSettingsHandlers.Add(updateFilter);
 
 							languageFolder.Items.Add(versionedFolder);
 
@@ -310,6 +313,7 @@ namespace SollaRo.Razl.Controllers
 
                         updateFilter(null, null);
                         Properties.Settings.Default.SettingsSaving += updateFilter;
+                        _fieldTreeSettingsHandlers.Add(updateFilter);
                     }
 
                     var fieldText = fieldElement.Value;
@@ -326,10 +330,11 @@ namespace SollaRo.Razl.Controllers
                             {
                                 // Each byte becomes two hex digits and a space, e.g. bytes 0x0A
                                 // and 0xFF give "Blob Hash: {0A FF}" once the trailing space is
-                                // dropped.
+                                // dropped. An empty blob gives "Blob Hash: {}".
                                 hash.AppendFormat("{0:X2} ", b);
                             }
-                            hash.Length -= 1;
+                            if (fieldElement.ValueBytes.Length > 0)
+                                hash.Length -= 1;
                         }
                         hash.Append("}");
                         fieldText = hash.ToString();

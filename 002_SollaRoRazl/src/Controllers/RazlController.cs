@@ -58,6 +58,7 @@ namespace SollaRo.Razl.Controllers
       }
     }
     private event EventHandler ItemFilterUpdated;
+    private Dictionary<SitecoreItemPairView, EventHandler> _itemFilterHandlers = new Dictionary<SitecoreItemPairView, EventHandler>();
     private Dictionary<Guid, SitecoreItemPairView> _itemPairById = new Dictionary<Guid, SitecoreItemPairView>();
     private RazlModel _model;
     private ItemCompareEngine _compareEngine;
@@ -65,6 +66,8 @@ namespace SollaRo.Razl.Controllers
     private DateTime _lastHistoryDate;
     private SitecoreItemPairView _deepCompareRootItem;
     private HashSet<string> _pathsFoundDifferentInDeepCompare = new HashSet<string>();
+    // The field tree's SettingsSaving handlers, removed when the tree is rebuilt.
+    private List<System.Configuration.SettingsSavingEventHandler> _fieldTreeSettingsHandlers = new List<System.Configuration.SettingsSavingEventHandler>();
 
     public RazlModel Model
     {
@@ -184,6 +187,8 @@ namespace SollaRo.Razl.Controllers
         }
       };
 
+      // The settings in force, which an upgrade above may have replaced.
+      settings = Properties.Settings.Default.Razl;
       _compareEngine.FieldsToIgnore = settings.CompareIgnoreFields;
       _compareEngine.LanguagesToIgnore = settings.CompareIgnoreLanguages;
       Utility.ConfigureFileLogger(settings.LoggingSettings.LogFolder, settings.LoggingSettings.CreateNewLogAtStart);

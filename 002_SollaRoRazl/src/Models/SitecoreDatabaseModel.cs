@@ -45,9 +45,14 @@ namespace SollaRo.Razl.Models
 
                                     var webRequest = request as HttpWebRequest;
                                     var image = new BitmapImage();
-                                    image.BeginInit();
-                                    image.StreamSource = webRequest.GetResponse().GetResponseStream();
-                                    image.EndInit();
+                                    // Read whole at EndInit, so the response can be closed.
+                                    using (var response = webRequest.GetResponse())
+                                    {
+                                        image.BeginInit();
+                                        image.CacheOption = BitmapCacheOption.OnLoad;
+                                        image.StreamSource = response.GetResponseStream();
+                                        image.EndInit();
+                                    }
 
                                     _bitmapCache.Add(key, image);
                                 }

@@ -161,6 +161,7 @@ namespace SollaRo.Razl.Operations {
                                     op.TargetConnection = TargetConnection;
                                     op.TargetConnectionDetails = TargetConnectionDetails;
 
+                                    op.StatusChange += (sender, args) => OnStatusChange(args.Message);
                                     ExecuteOperation(op, dispatcher);
                                 }
                             }
@@ -190,15 +191,16 @@ namespace SollaRo.Razl.Operations {
                                 op.TargetConnection = TargetConnection;
                                 op.TargetConnectionDetails = TargetConnectionDetails;
 
+                                op.StatusChange += (sender, args) => OnStatusChange(args.Message);
                                 ExecuteOperation(op, dispatcher);
                             }
                         }
                     }
 
                     dispatcher.ViewDispatch(() => {
-                        // Progress is set to 50 together with the finished message, on the view
+                        // Progress is set to 100 together with the finished message, on the view
                         // thread.
-                        Progress = 50;
+                        Progress = 100;
                         OnStatusChange(Strings.STATUS_Operation_CopyItem_Finished.Formatted(ItemId, ItemPath, SourceConnectionDetails.Name, TargetConnectionDetails.Name));
                     }, DispatcherPriority.ApplicationIdle);
                 }

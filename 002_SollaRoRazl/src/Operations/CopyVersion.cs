@@ -177,9 +177,9 @@ namespace SollaRo.Razl.Operations {
                             field.VersionNum.HasValue ? TargetVersionNum ?? field.VersionNum : null, srcData);
                     }
 
-                    // Post-increment records progress before the current field is counted. With 4
-                    // fields the values are 0, 25, 50 and 75, so the loop never reports 100.
-                    Progress = (int) (progress++ * originalincrement);
+                    // Pre-increment counts the current field, so with 4 fields the values are 25,
+                    // 50, 75 and 100.
+                    Progress = (int) (++progress * originalincrement);
                 }
 
                 OnStatusChange(Strings.STATUS_Operation_CopyVersion_Finished.Formatted(ItemId, ItemPath, SourceConnectionDetails.Name, TargetConnectionDetails.Name));

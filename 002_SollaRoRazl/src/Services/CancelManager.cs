@@ -54,16 +54,17 @@ namespace SollaRo.Razl.Services
                 cancelling(sender, args);
             }
 
-            var cancelOnce = _cancelOnce;
+            // Taken and cleared in one step before invoking, so every CancelOnce handler is
+            // called at most once and one subscribed meanwhile waits for the next request.
+            EventHandler cancelOnce;
+            lock (this)
+            {
+                cancelOnce = _cancelOnce;
+                _cancelOnce = null;
+            }
             if (cancelOnce != null)
             {
                 cancelOnce(sender, args);
-
-                // Clear after invoking, so every CancelOnce handler is called at most once.
-                lock (this)
-                {
-                    _cancelOnce = null;
-                }
             }
         }
 

@@ -90,12 +90,13 @@ namespace SollaRo.Razl.Support
           fileAppender = appender as RollingFileAppender;
       }
 
-      // A null or empty path turns file logging off by removing the appender.
+      // A null or empty path turns file logging off by removing and closing the appender.
       if (string.IsNullOrEmpty(filePath))
       {
         if (fileAppender != null)
         {
           log4netLogger.RemoveAppender(fileAppender);
+          fileAppender.Close();
         }
       }
       else

@@ -86,21 +86,26 @@ namespace SollaRo.Razl.ViewModel
             SubItems = new ObservableCollection<IHistoryItem>();
             OperationToLeft = new RelayCommand(OnOperationToLeft, CanDoLeftOperation);
             OperationToRight = new RelayCommand(OnOperationToRight, CanDoRightOperation);
-            // Runs on every ItemViewPair change; each run adds a handler to the new pair without
-            // removing the one on the previous pair, so an old pair can still overwrite
-            // CompareState.
+            // Runs on every ItemViewPair change; the handler moves from the previous pair to the
+            // new one.
+            SitecoreItemPairView subscribedPair = null;
+            EventHandler compareStateChanged = (sender1, eventArgs) =>
+            {
+                this.CompareState = ItemViewPair.CompareState;
+            };
             this.ItemViewPairChangedEvent += (sender, args) =>
             {
+                if (subscribedPair != null)
+                    subscribedPair.CompareStatePropertyChanged -= compareStateChanged;
+                subscribedPair = null;
                 HistoryItemView viewPair = sender as HistoryItemView;
                 if (viewPair != null && viewPair.ItemViewPair != null)
                 {
                     // Copies the state immediately, then keeps it in sync through the pair's
                     // change event.
                     viewPair.CompareState = viewPair.ItemViewPair.CompareState;
-                    viewPair.ItemViewPair.CompareStatePropertyChanged += (sender1, eventArgs) =>
-                    {
-                        this.CompareState = viewPair.ItemViewPair.CompareState;
-                    };
+                    subscribedPair = viewPair.ItemViewPair;
+                    subscribedPair.CompareStatePropertyChanged += compareStateChanged;
                 }
             };
         }

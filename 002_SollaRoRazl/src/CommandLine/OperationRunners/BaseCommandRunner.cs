@@ -67,7 +67,7 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
 
                         if (presetConnection == null)
                         {
-                            throw new ConsoleSafeException($"Could not find preset connection with name {connection.Name}");
+                            throw new ConsoleSafeException($"Could not find preset connection with name {connection.Preset}");
                         }
 
                         // Preset values overwrite the Connection itself, so CreateConnectionModel
@@ -80,7 +80,7 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
                     }
                     else
                     {
-                        throw new ConsoleSafeException($"Could not find preset {connection.Name}, no know connections saved on this machine");
+                        throw new ConsoleSafeException($"Could not find preset {connection.Preset}, no know connections saved on this machine");
                     }
                 }
 

@@ -81,7 +81,8 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		public void InitConnector(string webServerUrl, string webServerRoot, Guid accessGuid, bool isReadOnly)
 		{
-			// Each InitConnector call adds one more Cancelling handler; Dispose removes only one.
+			// Subscribed once, however often InitConnector is called, so Dispose removes it.
+			_cancelManager.Cancelling -= OnCancelling;
 			_cancelManager.Cancelling += OnCancelling;
 			WebServerRoot = webServerRoot;
 			WebServerUrl = webServerUrl;

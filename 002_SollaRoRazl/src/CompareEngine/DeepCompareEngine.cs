@@ -92,6 +92,7 @@ namespace SollaRo.Razl.CompareEngine
             _rightSearchThread.Start();
 
             WaitForCompletion();
+            _cancelManager.Cancelling -= cancelHandler;
 
             // A walk that failed fails the compare on the calling thread.
             if (_walkException != null)

@@ -315,9 +315,14 @@ namespace SollaRo.Razl.Controllers
                                 // request "X/i/a.png".
                                 HttpWebRequest iconRequest = (HttpWebRequest)WebRequest.Create(url + @"/" + args.IconUrl);
                                 var source = new BitmapImage();
-                                source.BeginInit();
-                                source.StreamSource = iconRequest.GetResponse().GetResponseStream();
-                                source.EndInit();
+                                // Read whole at EndInit, so the response can be closed.
+                                using (var response = iconRequest.GetResponse())
+                                {
+                                    source.BeginInit();
+                                    source.CacheOption = BitmapCacheOption.OnLoad;
+                                    source.StreamSource = response.GetResponseStream();
+                                    source.EndInit();
+                                }
                                 _bitmapCache.Add(cacheKey, source);
                             }
                             catch (Exception)

@@ -759,7 +759,7 @@ namespace SollaRo.Razl.Operations
         {
             // This returns as soon as Cancelled is set, without waiting for running workers.
             // WaitAll returning true means every task in the snapshot has finished.
-            while ((queue.Any() || taskList.Any()) && !Cancelled)
+            while ((queue.Any() || taskList.Count > 0) && !Cancelled)
             {
                 if (queue.Any())
                     Thread.Sleep(500);

@@ -130,9 +130,9 @@ namespace SollaRo.Razl.Operations {
 
             // With includeBase, the base template list is read from the source's shared fields.
             // It is a '|'-separated list of ids, and empty entries are skipped.
-            FieldInfo baseTemplate = SourceConnection.GetItemDetails(SourceConnectionDetails.DatabaseName, template.ItemId, true).SharedFields.FirstOrDefault(x => x.Id == _baseTemplateFieldId);
+            FieldInfo baseTemplate = _includeBase ? SourceConnection.GetItemDetails(SourceConnectionDetails.DatabaseName, template.ItemId, true).SharedFields.FirstOrDefault(x => x.Id == _baseTemplateFieldId) : null;
 
-            if (_includeBase && baseTemplate != null) {
+            if (baseTemplate != null) {
                 foreach (string val in baseTemplate.Value.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)) {
                     SitecoreItemPairView item = GetItem(new Guid(val));
 

@@ -18,8 +18,8 @@ namespace SollaRo.RazlClient
             // With no WPF Application, as in a PowerShell host, there is no UI thread to check.
 #if NETFRAMEWORK
             if (Application.Current == null) return;
-            var dispathcer = Application.Current.Dispatcher;
-            if (dispathcer != null && (dispathcer.CheckAccess()))
+            var dispatcher = Application.Current.Dispatcher;
+            if (dispatcher != null && (dispatcher.CheckAccess()))
             {
                 throw new ApplicationException("Invalid operation on UI Thread");
             }

@@ -57,9 +57,9 @@ namespace SollaRo.RazlClient.CmdLets
 		protected override void ExecuteCmdlet()
 		{
 			// A missing version is sent as 0.
-			using (var responce = Connection.Service.GetBlobRequest(Connection.DatabaseName, ItemId, FieldId, VersionNum.HasValue ? VersionNum.Value : 0, LanguageId).GetResponse())
+			using (var response = Connection.Service.GetBlobRequest(Connection.DatabaseName, ItemId, FieldId, VersionNum.HasValue ? VersionNum.Value : 0, LanguageId).GetResponse())
 			{
-				using (var readStream = responce.GetResponseStream())
+				using (var readStream = response.GetResponseStream())
 				{
 					// With a file name the bytes are streamed straight to disk and nothing is
 					// written to the pipeline; FileMode.Create overwrites an existing file.
@@ -69,7 +69,7 @@ namespace SollaRo.RazlClient.CmdLets
 						{
 							// ContentLength is taken from the response headers and may be -1 when
 							// the server sends no length.
-							WriteVerbose($"Writing {responce.ContentLength} to {Filename}");
+							WriteVerbose($"Writing {response.ContentLength} to {Filename}");
 							readStream.CopyTo(writeStream);
 						}
 					}
@@ -81,7 +81,7 @@ namespace SollaRo.RazlClient.CmdLets
 						{
 							readStream.CopyTo(writeStream);
 							writeStream.Flush();
-							WriteVerbose($"Downloaded {responce.ContentLength} bytes");
+							WriteVerbose($"Downloaded {response.ContentLength} bytes");
 							WriteObject(writeStream.ToArray());
 						}
 					}

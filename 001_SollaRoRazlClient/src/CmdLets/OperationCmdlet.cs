@@ -23,7 +23,7 @@ namespace SollaRo.RazlClient.CmdLets
         /// that drains it.
         /// </summary>
         private object _operationStatusQueueLock = new object();
-        private Queue<OperationStatucQueueEntry> _operationStatusQueue = new Queue<OperationStatucQueueEntry>();
+        private Queue<OperationStatusQueueEntry> _operationStatusQueue = new Queue<OperationStatusQueueEntry>();
         /// <summary>
         /// The event starts signalled, so the first loop pass drains immediately without waiting.
         /// </summary>
@@ -40,7 +40,7 @@ namespace SollaRo.RazlClient.CmdLets
         }
 
         /// <summary>
-        /// Kicks of the Razl operation wjile processing status updates on the calling thread
+        /// Kicks of the Razl operation while processing status updates on the calling thread
         /// </summary>
         /// <param name="actionToRun">The operation to execute</param>
         public void Run(Action actionToRun)
@@ -115,7 +115,7 @@ namespace SollaRo.RazlClient.CmdLets
         /// Adds a status queue entry for the calling thread to process
         /// </summary>
         /// <param name="entry">The queue entry to add</param>
-        public void EnqueueOperation(OperationStatucQueueEntry entry)
+        public void EnqueueOperation(OperationStatusQueueEntry entry)
         {
             lock (_operationStatusQueueLock)
             {

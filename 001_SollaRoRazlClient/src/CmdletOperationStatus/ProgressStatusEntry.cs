@@ -7,12 +7,12 @@ namespace SollaRo.RazlClient.CmdletOperationStatus
     /// Status entries hold a message until Execute runs it on the cmdlet, so the writing happens on
     /// the thread that calls Execute.
     /// </summary>
-    public abstract class OperationStatucQueueEntry
+    public abstract class OperationStatusQueueEntry
     {
         public abstract void Execute(OperationCmdlet operationCmdlet);
     }
 
-    internal class ProgressStatusEntry : OperationStatucQueueEntry
+    internal class ProgressStatusEntry : OperationStatusQueueEntry
     {
         int _progress;
         string _activityName;
@@ -37,7 +37,7 @@ namespace SollaRo.RazlClient.CmdletOperationStatus
         }
     }
 
-    internal class WriteFatalErrorStatusEntry : OperationStatucQueueEntry
+    internal class WriteFatalErrorStatusEntry : OperationStatusQueueEntry
     {
         Exception _ex;
         string _message;
@@ -62,7 +62,7 @@ namespace SollaRo.RazlClient.CmdletOperationStatus
         }
     }
 
-    internal class WriteWarningStatusEntry : OperationStatucQueueEntry
+    internal class WriteWarningStatusEntry : OperationStatusQueueEntry
     {
         Exception _ex;
         string _message;
@@ -82,7 +82,7 @@ namespace SollaRo.RazlClient.CmdletOperationStatus
         }
     }
 
-    public class WriteInfoStatusEntry : OperationStatucQueueEntry
+    public class WriteInfoStatusEntry : OperationStatusQueueEntry
     {
         string _message;
 
@@ -99,7 +99,7 @@ namespace SollaRo.RazlClient.CmdletOperationStatus
         }
     }
 
-    public class WriteVerboseStatusEntry : OperationStatucQueueEntry
+    public class WriteVerboseStatusEntry : OperationStatusQueueEntry
     {
         string _message;
 

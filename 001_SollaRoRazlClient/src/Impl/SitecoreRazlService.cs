@@ -58,7 +58,7 @@ namespace SollaRo.RazlClient.Impl
         {
             IEnumerable<DatabaseInfo> databases = null;
 
-            if (CallServiceAsyn(
+            if (CallServiceAsync(
                     svc => svc.BeginGetSitecoreDatabases(this.AccessGuid, null, null),
                     (svc, results) => databases = svc.EndGetSitecoreDatabases(results)))
             {
@@ -96,7 +96,7 @@ namespace SollaRo.RazlClient.Impl
                 try
                 {
                     // Get the version of the connector
-                    if (this.CallServiceAsyn(
+                    if (this.CallServiceAsync(
                             svc1 => svc1.BeginVersion(this.AccessGuid, null, null),
                             (svc1, result) => connectorVersion = svc1.EndVersion(result)))
                     {
@@ -234,7 +234,7 @@ namespace SollaRo.RazlClient.Impl
             guids.AddRange(itemIds);
 
             if (async) {
-                this.CallServiceAsyn(
+                this.CallServiceAsync(
                     svc => svc.BeginGetMultipleItemDetails(this.AccessGuid, databaseName, guids, null, null),
                     (svc, result) => itemDetails = svc.EndGetMultipleItemDetails(result));
             }
@@ -255,7 +255,7 @@ namespace SollaRo.RazlClient.Impl
         /// <param name="itemDetails">the details to set</param>
         public void SetMultipleItemDetails(string databaseName, ItemDetailsEx[] itemDetails)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginSetMultipleItemDetails(this.AccessGuid, databaseName, itemDetails, null, null),
                 (svc, result) => svc.EndSetMultipleItemDetails(result));
         }
@@ -275,7 +275,7 @@ namespace SollaRo.RazlClient.Impl
         {
             IEnumerable<ItemProperties> properties = null;
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginGetSitecoreItems(this.AccessGuid, databaseName, parentId, null, null),
                     (svc, results) => properties = svc.EndGetSitecoreItems(results)))
             {
@@ -295,7 +295,7 @@ namespace SollaRo.RazlClient.Impl
         {
             ItemProperties properties = null;
 
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginGetItemProperties(this.AccessGuid, databaseName, itemId, null, null),
                 (svc, result) => properties = svc.EndGetItemProperties(result));
 
@@ -315,7 +315,7 @@ namespace SollaRo.RazlClient.Impl
             var itemIdArray = new ArrayOfGuid();
             itemIdArray.AddRange(itemIds);
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginGetMultipleItemProperties(this.AccessGuid, databaseName, itemIdArray, null, null),
                     (svc, results) => properties = svc.EndGetMultipleItemProperties(results)))
             {
@@ -335,7 +335,7 @@ namespace SollaRo.RazlClient.Impl
         {
             IEnumerable<ItemProperties> properties = null;
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginSearchSitecoreDatabase(this.AccessGuid, databaseName, searchText, null, null),
                     (svc, results) => properties = svc.EndSearchSitecoreDatabase(results)))
             {
@@ -349,7 +349,7 @@ namespace SollaRo.RazlClient.Impl
         {
             IEnumerable<ItemProperties> referencedItems = null;
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginGetReferencedItems(this.AccessGuid, databaseName, itemId, null, null),
                     (svc, result) => referencedItems = svc.EndGetReferencedItems(result)))
             {
@@ -363,7 +363,7 @@ namespace SollaRo.RazlClient.Impl
         {
             IEnumerable<ItemProperties> referredItems = null;
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginGetReferredItems(this.AccessGuid, databaseName, itemId, null, null),
                     (svc, result) => referredItems = svc.EndGetReferredItems(result)))
             {
@@ -385,7 +385,7 @@ namespace SollaRo.RazlClient.Impl
             ItemDetails itemDetails = null;
 
             if (async) {
-                this.CallServiceAsyn(
+                this.CallServiceAsync(
                     svc => svc.BeginGetItemDetails(this.AccessGuid, databaseName, itemId, null, null),
                     (svc, result) => itemDetails = svc.EndGetItemDetails(result));
 
@@ -411,14 +411,14 @@ namespace SollaRo.RazlClient.Impl
         /// <param name="itemDetails">the details to set</param>
         public void SetItemDetails(string databaseName, Guid itemId, ItemDetails itemDetails)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginSetItemDetails(this.AccessGuid, databaseName, itemId, itemDetails, null, null),
                 (svc, result) => svc.EndSetItemDetails(result));
         }
 
         public void RemoveItem(string databaseName, Guid itemId, bool recycle)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginRemoveItem(this.AccessGuid, databaseName, itemId, recycle, null, null),
                 (svc, result) => svc.EndRemoveItem(result));
         }
@@ -434,7 +434,7 @@ namespace SollaRo.RazlClient.Impl
         /// <param name="fieldData">the field value</param>
         public void SetField(string databaseName, Guid itemId, Guid fieldId, string languageId, int? versionNum, FieldData fieldData)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginSetField(this.AccessGuid, databaseName, itemId, fieldId, languageId, versionNum, fieldData, null, null),
                 (svc, result) => svc.EndSetField(result));
         }
@@ -443,7 +443,7 @@ namespace SollaRo.RazlClient.Impl
         {
             FieldData retVal = null;
 
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginGetField(this.AccessGuid, databaseName, itemId, fieldId, languageId, versionNum, null, null),
                 (svc, result) => retVal = svc.EndGetField(result));
 
@@ -452,7 +452,7 @@ namespace SollaRo.RazlClient.Impl
 
         public void ChangeTemplate(string databaseName, Guid itemId, Guid newTemplateId)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginChangeTemplate(this.AccessGuid, databaseName, itemId, newTemplateId, null, null),
                 (svc, result) => svc.EndChangeTemplate(result));
         }
@@ -498,21 +498,21 @@ namespace SollaRo.RazlClient.Impl
 
         public void CacheClear(string databaseName)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginCacheClear(this.AccessGuid, databaseName, null, null),
                 (svc, result) => svc.EndCacheClear(result));
         }
 
         public void MoveItem(string databaseName, Guid itemId, Guid newParentId)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginMoveItem(this.AccessGuid, databaseName, itemId, newParentId, null, null),
                 (svc, result) => svc.EndMoveItem(result));
         }
 
         public void SetFields(string databaseName, Guid itemId, string languageId, int? versionNum, FieldData[] fieldData)
         {
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginSetFields(this.AccessGuid, databaseName, itemId, languageId, versionNum, fieldData, null, null),
                 (svc, result) => svc.EndSetFields(result));
         }
@@ -521,7 +521,7 @@ namespace SollaRo.RazlClient.Impl
         {
             FieldData[] retVal = null;
 
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginGetFields(this.AccessGuid, databaseName, itemId, languageId, versionNum, null, null),
                 (svc, result) => retVal = svc.EndGetFields(result));
 
@@ -629,7 +629,7 @@ namespace SollaRo.RazlClient.Impl
         {
             string itemsXml = null;
 
-            if (CallServiceAsyn(
+            if (CallServiceAsync(
                     svc => svc.BeginGetHistory(this.AccessGuid, database, historyEnginePeriod, to.ToUniversalTime(), from?.ToUniversalTime(), null, null),
                     (svc, result) => itemsXml = svc.EndGetHistory(result)))
             {
@@ -645,7 +645,7 @@ namespace SollaRo.RazlClient.Impl
         {
             ServerInformation retVal = null;
 
-            this.CallServiceAsyn(
+            this.CallServiceAsync(
                 svc => svc.BeginGetServerInformation(this.AccessGuid, null, null),
                 (svc, result) => retVal = svc.EndGetServerInformation(result));
 
@@ -683,7 +683,7 @@ namespace SollaRo.RazlClient.Impl
         {
             string itemsXml = null;
 
-            if (this.CallServiceAsyn(
+            if (this.CallServiceAsync(
                     svc => svc.BeginGetAncestors(this.AccessGuid, database, id, path, null, null),
                     (svc, results) => itemsXml = svc.EndGetAncestors(results)))
             {
@@ -736,7 +736,7 @@ namespace SollaRo.RazlClient.Impl
         private delegate void CallServiceDelegate(RazlServiceSoapClient svc);
 
         /// <summary>
-        /// Synchronous counterpart of CallServiceAsyn with the same install-and-retry and single
+        /// Synchronous counterpart of CallServiceAsync with the same install-and-retry and single
         /// access-guid reset, but no cancellation. Busy state is raised for the whole call and
         /// always cleared in the finally block.
         /// </summary>
@@ -806,7 +806,7 @@ namespace SollaRo.RazlClient.Impl
         /// treat true as "no result" and return an empty array or null instead of the unset value.
         /// A false return means End ran and any result it assigned is in place.
         /// </summary>
-        private bool CallServiceAsyn(
+        private bool CallServiceAsync(
             Func<RazlServiceSoapClient, IAsyncResult> beginInvoke,
             Action<RazlServiceSoapClient, IAsyncResult> endInvoke)
         {

@@ -174,7 +174,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 			            		try
 			            		{
-			            			var result = CallServiceAsyn(s => s.BeginVersion(_accessGuid, null, null), (s, r) => connectorVersion = s.EndVersion(r));
+			            			var result = CallServiceAsync(s => s.BeginVersion(_accessGuid, null, null), (s, r) => connectorVersion = s.EndVersion(r));
 
 			            			if (result)
 			            			{
@@ -258,7 +258,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			IEnumerable<DatabaseInfo> databases = null;
 
-			var result = CallServiceAsyn(s => s.BeginGetSitecoreDatabases(_accessGuid, null, null),
+			var result = CallServiceAsync(s => s.BeginGetSitecoreDatabases(_accessGuid, null, null),
 			                             (s, r) => databases = s.EndGetSitecoreDatabases(r));
 
 			// A cancel gives an empty array, so callers never have to handle null for a cancelled
@@ -275,7 +275,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			// The synchronous path has no cancel support; on the asynchronous path a cancel leaves
 			// the result null.
 			if (async)
-				CallServiceAsyn(s => s.BeginGetMultipleItemDetails(_accessGuid, databaseName, guids, null, null),
+				CallServiceAsync(s => s.BeginGetMultipleItemDetails(_accessGuid, databaseName, guids, null, null),
 				                      (s, r) => itemDetails = s.EndGetMultipleItemDetails(r));
 			else
 				CallService(s => itemDetails = s.GetMultipleItemDetails(_accessGuid, databaseName, guids));
@@ -287,7 +287,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			IEnumerable<ItemProperties> properties = null;
 
-			var result = CallServiceAsyn(svc => svc.BeginGetSitecoreItems(_accessGuid, databaseName, parentId, null, null),
+			var result = CallServiceAsync(svc => svc.BeginGetSitecoreItems(_accessGuid, databaseName, parentId, null, null),
 			                             (svc, results) => properties = svc.EndGetSitecoreItems(results));
 
 			return result ? new ItemProperties[0] : properties;
@@ -297,7 +297,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			IEnumerable<ItemProperties> properties = null;
 
-			var result = CallServiceAsyn(svc => svc.BeginSearchSitecoreDatabase(_accessGuid, databaseName, searchText, null, null),
+			var result = CallServiceAsync(svc => svc.BeginSearchSitecoreDatabase(_accessGuid, databaseName, searchText, null, null),
 						     (svc, results) => properties = svc.EndSearchSitecoreDatabase(results));
 
 			return result ? new ItemProperties[0] : properties;
@@ -309,7 +309,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			var itemIdArray = new ArrayOfGuid();
 			itemIdArray.AddRange(itemIds);
 
-			var result = CallServiceAsyn(svc => svc.BeginGetMultipleItemProperties(_accessGuid, databaseName, itemIdArray, null, null),
+			var result = CallServiceAsync(svc => svc.BeginGetMultipleItemProperties(_accessGuid, databaseName, itemIdArray, null, null),
 			                         (svc, results) => properties = svc.EndGetMultipleItemProperties(results));
 			return result ? new ItemProperties[0] : properties;
 		}
@@ -319,7 +319,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			ItemDetails itemDetails = null;
 
 			if (async)
-				CallServiceAsyn(s => s.BeginGetItemDetails(_accessGuid, databaseName, itemId, null, null),
+				CallServiceAsync(s => s.BeginGetItemDetails(_accessGuid, databaseName, itemId, null, null),
 				                       (s, r) => itemDetails = s.EndGetItemDetails(r));
 			else
 				CallService(s => itemDetails = s.GetItemDetails(_accessGuid, databaseName, itemId));
@@ -332,7 +332,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			// Build up a list of items from the service.
 			string itemsXml = null;
 			
-			var result = CallServiceAsyn(
+			var result = CallServiceAsync(
 				s => s.BeginGetHistory(_accessGuid, database, Properties.Settings.Default.Razl.HistoryEnginePeriod, from.ToUniversalTime(), to.HasValue ? to.Value.ToUniversalTime() : (DateTime?) null, null, null),
 				(s, r) => itemsXml = s.EndGetHistory(r));
 
@@ -378,7 +378,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			// Build up a list of items from the service.
 			string itemsXml = null;
 
-			var result = CallServiceAsyn(
+			var result = CallServiceAsync(
 				s => s.BeginGetAncestors(_accessGuid, database, id, path, null, null),
 				(s, r) => itemsXml = s.EndGetAncestors(r));
 
@@ -410,19 +410,19 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		public void SetItemDetails(string databaseName, Guid itemId, ItemDetails itemDetails)
 		{
-			CallServiceAsyn(s => s.BeginSetItemDetails(_accessGuid, databaseName, itemId, itemDetails, null, null),
+			CallServiceAsync(s => s.BeginSetItemDetails(_accessGuid, databaseName, itemId, itemDetails, null, null),
 			                      (s, r) => s.EndSetItemDetails(r));
 		}
 
 		public void SetMultipleItemDetails(string databaseName, ItemDetailsEx[] itemDetails)
 		{
-			CallServiceAsyn(s => s.BeginSetMultipleItemDetails(_accessGuid, databaseName, itemDetails, null, null),
+			CallServiceAsync(s => s.BeginSetMultipleItemDetails(_accessGuid, databaseName, itemDetails, null, null),
 			                      (s, r) => s.EndSetMultipleItemDetails(r));
 		}
 
 		public void RemoveItem(string databaseName, Guid itemId, bool recycle)
 		{
-			CallServiceAsyn(s => s.BeginRemoveItem(_accessGuid, databaseName, itemId, recycle, null, null),
+			CallServiceAsync(s => s.BeginRemoveItem(_accessGuid, databaseName, itemId, recycle, null, null),
 			                      (s, r) => s.EndRemoveItem(r));
 		}
 
@@ -445,20 +445,20 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 	    
 		public void SetField(string databaseName, Guid itemId, Guid fieldId, string languageId, int? versionNum, FieldData fieldData)
 		{
-			CallServiceAsyn(
+			CallServiceAsync(
 				s => s.BeginSetField(_accessGuid, databaseName, itemId, fieldId, languageId, versionNum, fieldData, null, null),
 				(s, r) => s.EndSetField(r));
 		}
 
 		public void SetFields(string databaseName, Guid itemId, string languageId, int? versionNum, FieldData[] fieldData)
 		{
-			CallServiceAsyn(s => s.BeginSetFields(_accessGuid, databaseName, itemId, languageId, versionNum, fieldData, null, null),
+			CallServiceAsync(s => s.BeginSetFields(_accessGuid, databaseName, itemId, languageId, versionNum, fieldData, null, null),
 			                      (s, r) => s.EndSetFields(r));
 		}
 
 		public void ChangeTemplate(string databaseName, Guid itemId, Guid newTemplateId)
 		{
-			CallServiceAsyn(
+			CallServiceAsync(
 				s => s.BeginChangeTemplate(_accessGuid, databaseName, itemId, newTemplateId, null, null),
 				(s, r) => s.EndChangeTemplate(r));
 		}
@@ -467,7 +467,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			FieldData retVal = null;
 			
-			CallServiceAsyn(
+			CallServiceAsync(
 				s => s.BeginGetField(_accessGuid, databaseName, itemId, fieldId, languageId, versionNum, null, null),
 				(s, r) => retVal = s.EndGetField(r));
 
@@ -478,7 +478,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			FieldData[] retVal =null;
 			
-			CallServiceAsyn(s => s.BeginGetFields(_accessGuid, databaseName, itemId, languageId, versionNum, null, null),
+			CallServiceAsync(s => s.BeginGetFields(_accessGuid, databaseName, itemId, languageId, versionNum, null, null),
 			                      (s, r) => retVal = s.EndGetFields(r));
 
 			return retVal;
@@ -510,7 +510,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		public void CacheClear(string databaseName)
 		{
-			CallServiceAsyn(s => s.BeginCacheClear(_accessGuid, databaseName, null, null),
+			CallServiceAsync(s => s.BeginCacheClear(_accessGuid, databaseName, null, null),
 			                      (s, r) => s.EndCacheClear(r));
 		}
 
@@ -518,14 +518,14 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			ItemProperties properties = null;
 
-			CallServiceAsyn(s => s.BeginGetItemProperties(_accessGuid, databaseName, itemId, null, null),
+			CallServiceAsync(s => s.BeginGetItemProperties(_accessGuid, databaseName, itemId, null, null),
 			                      (s, r) => properties = s.EndGetItemProperties(r));
 			return properties;
 		}
 
 		public void MoveItem(string databaseName, Guid itemId, Guid newParentId)
 		{
-			CallServiceAsyn(s => s.BeginMoveItem(_accessGuid, databaseName, itemId, newParentId, null, null),
+			CallServiceAsync(s => s.BeginMoveItem(_accessGuid, databaseName, itemId, newParentId, null, null),
 			                      (s, r) => s.EndMoveItem(r));
 		}
 
@@ -598,7 +598,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			IEnumerable<ItemProperties> retVal = null;
 
-			var result = CallServiceAsyn(s => s.BeginGetReferencedItems(_accessGuid, databaseName, itemId, null, null), (s, r) => retVal = s.EndGetReferencedItems(r));
+			var result = CallServiceAsync(s => s.BeginGetReferencedItems(_accessGuid, databaseName, itemId, null, null), (s, r) => retVal = s.EndGetReferencedItems(r));
 
 
 			if (result)
@@ -624,7 +624,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			IEnumerable<ItemProperties> retVal = null;
 
-			var result = CallServiceAsyn(s => s.BeginGetReferredItems(_accessGuid, databaseName, itemId, null, null), (s, r) => retVal = s.EndGetReferredItems(r));
+			var result = CallServiceAsync(s => s.BeginGetReferredItems(_accessGuid, databaseName, itemId, null, null), (s, r) => retVal = s.EndGetReferredItems(r));
 
 			if (result)
 				return new SitecoreItemPair[0];
@@ -649,7 +649,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 		{
 			ServerInformation retVal = null;
 			
-			CallServiceAsyn(s => s.BeginGetServerInformation(_accessGuid, null, null), (s, r) => retVal = s.EndGetServerInformation(r));
+			CallServiceAsync(s => s.BeginGetServerInformation(_accessGuid, null, null), (s, r) => retVal = s.EndGetServerInformation(r));
 
 			return retVal;
 		}
@@ -728,7 +728,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		#region Implementation On Service Connects
 		// This returns true if the service was not run to completion because of cancel
-		private bool CallServiceAsyn(Func<RazlServiceSoapClient, IAsyncResult> beginInvoke,
+		private bool CallServiceAsync(Func<RazlServiceSoapClient, IAsyncResult> beginInvoke,
 									Action<RazlServiceSoapClient, IAsyncResult> endInvoke)
 		{
 			var isCancelled = false;
@@ -929,7 +929,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 		protected void OnCancelling(object sender, EventArgs e)
 		{
-			// Forwards a cancel to every CallServiceAsyn call currently subscribed to _cancelled.
+			// Forwards a cancel to every CallServiceAsync call currently subscribed to _cancelled.
 			var handler = _cancelled;
 
 			if (handler != null)

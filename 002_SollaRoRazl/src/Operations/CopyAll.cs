@@ -134,7 +134,7 @@ namespace SollaRo.Razl.Operations
                 Stopwatch s = new Stopwatch();
                 s.Start();
 
-                ConcurentCopyItemAndChildren(dispatcher, ItemId);
+                ConcurrentCopyItemAndChildren(dispatcher, ItemId);
 
                 s.Stop();
                 Utility.Log.Info("CopyAll TIME TAKEN {0} milliseconds".Formatted(s.ElapsedMilliseconds));
@@ -702,7 +702,7 @@ namespace SollaRo.Razl.Operations
             }
         }
 
-        private void ConcurentCopyItemAndChildren(IThreadDispatcher dispatcher, Guid parentId)
+        private void ConcurrentCopyItemAndChildren(IThreadDispatcher dispatcher, Guid parentId)
         {
             this._readQueueException = null;
             this._writeQueueException = null;

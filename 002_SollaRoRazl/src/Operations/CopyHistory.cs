@@ -26,7 +26,7 @@ namespace SollaRo.Razl.Operations {
         private readonly bool _continueOnError;
 
         /// <summary>
-        ///     Descritption of the command.
+        ///     Description of the command.
         /// </summary>
         private ObservableCollection<Inline> _description;
 

@@ -90,7 +90,7 @@ namespace SollaRo.Razl.Operations
                     // Set before each copy. For example, with 4 items progress goes 25, 50, 75,
                     // 100, so 100 is shown before the last copy runs. With no items it is not set
                     // here.
-                    Progress = (int)((float)i / (float)n * 100.0f);
+                    Progress = (int)((float)i / n * 100.0f);
 
                     // Items already copied stay copied, and the remaining ids are not added for
                     // refresh.

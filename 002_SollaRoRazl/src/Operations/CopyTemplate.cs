@@ -19,7 +19,7 @@ namespace SollaRo.Razl.Operations {
     /// </remarks>
     public class CopyTemplate : ItemOperationBase {
         /// <summary>
-        ///     Descritption of the command.
+        ///     Description of the command.
         /// </summary>
         private ObservableCollection<Inline> _description;
 

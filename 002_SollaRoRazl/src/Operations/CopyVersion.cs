@@ -20,7 +20,7 @@ namespace SollaRo.Razl.Operations {
     /// </summary>
     internal class CopyVersion : FieldOperationBase<SitecoreFieldFolderView> {
         /// <summary>
-        ///     Descritption of the command.
+        ///     Description of the command.
         /// </summary>
         private ObservableCollection<Inline> _description;
 
@@ -149,7 +149,7 @@ namespace SollaRo.Razl.Operations {
                 int progress = 0;
                 // Each field advances progress by an equal share. For example, 4 fields give 25
                 // each.
-                float originalincrement = 100f / fields.Count;
+                float originalIncrement = 100f / fields.Count;
 
                 // Fields with a version number go first, then those without one. OrderBy is
                 // stable, so tree order is kept within each group.
@@ -179,7 +179,7 @@ namespace SollaRo.Razl.Operations {
 
                     // Pre-increment counts the current field, so with 4 fields the values are 25,
                     // 50, 75 and 100.
-                    Progress = (int) (++progress * originalincrement);
+                    Progress = (int) (++progress * originalIncrement);
                 }
 
                 OnStatusChange(Strings.STATUS_Operation_CopyVersion_Finished.Formatted(ItemId, ItemPath, SourceConnectionDetails.Name, TargetConnectionDetails.Name));

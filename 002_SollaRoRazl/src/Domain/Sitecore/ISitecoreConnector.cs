@@ -54,7 +54,7 @@ namespace SollaRo.Razl.Domain.Sitecore
 		/// <summary>
 		/// Batch form of GetItemDetails, taking one array of item ids.
 		/// </summary>
-		ItemDetailsEx[] GetMultpleItemDetails(string databaseName, Guid[] itemIds, bool async = true);
+		ItemDetailsEx[] GetMultipleItemDetails(string databaseName, Guid[] itemIds, bool async = true);
 		IEnumerable<ItemProperties> GetItems(string databaseName, Guid parentId);
 		/// <summary>
 		/// Returns history entries up to the "to" date; a null "from" leaves the start unbounded.

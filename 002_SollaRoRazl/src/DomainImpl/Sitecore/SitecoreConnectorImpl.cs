@@ -114,12 +114,12 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 
 				// Cancel is checked between steps. A cancel after the DLL copy leaves the DLL in
 				// bin without the asmx or web.config.
-				if ((bool)tracker)
+				if (tracker)
 					return;
 
 				CopyFile(Path.Combine(myLocation, DLL_NAME), Path.Combine(WebServerRoot, DLL_DEPLOY_PATH));
 
-				if ((bool)tracker)
+				if (tracker)
 					return;
 
 				var serviceDir = Path.Combine(WebServerRoot, SERVICE_FOLDER);
@@ -127,7 +127,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 				if (!Directory.Exists(serviceDir))
 					Directory.CreateDirectory(serviceDir);
 
-				if ((bool)tracker)
+				if (tracker)
 					return;
 
 				CopyFile(Path.Combine(myLocation, SERVICE_NAME), Path.Combine(serviceDir, SERVICE_NAME));
@@ -266,7 +266,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			return result ? new DatabaseInfo[0] : databases;
 		}
 
-		public ItemDetailsEx[] GetMultpleItemDetails(string databaseName, Guid[] itemIds, bool async = true)
+		public ItemDetailsEx[] GetMultipleItemDetails(string databaseName, Guid[] itemIds, bool async = true)
 		{
 			ItemDetailsEx[] itemDetails = null;
 			var guids = new ArrayOfGuid();

@@ -262,7 +262,7 @@ namespace SollaRo.Razl.ViewModel.CompareVersions
             }
             else if (e.PropertyName == "RightSideLanguage")
             {
-                PopuldateRightSideLanguage();
+                PopulateRightSideLanguage();
             }
             else if (e.PropertyName == "LeftSideVersion" || e.PropertyName == "RightSideVersion")
             {
@@ -302,7 +302,7 @@ namespace SollaRo.Razl.ViewModel.CompareVersions
         /// Right-side counterpart of PopulateLeftSideVersions: it refills the right version list
         /// for the selected right language and selects the first version.
         /// </summary>
-        private void PopuldateRightSideLanguage()
+        private void PopulateRightSideLanguage()
         {            
             RightSideVersion = null;
             RightSideVersions.Clear();

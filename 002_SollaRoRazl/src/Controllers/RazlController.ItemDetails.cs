@@ -288,7 +288,7 @@ namespace SollaRo.Razl.Controllers
             {
                 cacheKey = "*Default";
             }
-            var url = (string)null;
+            string url = null;
             if (args.Side == Side.Left)
             {
                 if (_model != null && _model.LeftSitecoreConnection != null)

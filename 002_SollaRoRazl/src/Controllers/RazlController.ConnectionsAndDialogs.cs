@@ -52,23 +52,23 @@ namespace SollaRo.Razl.Controllers
             // left, or absent from leftItemProperties.
             if (item.CompareState != ItemCompareState.LeftMissing && item.CompareState != ItemCompareState.LeftDisconnected && leftItemProperties.ContainsKey(item.Id))
             {
-                ItemProperties rprops = leftItemProperties[item.Id];
-                itemProperties.LeftCrc = rprops.ItemCrc;
-                itemProperties.LeftHasChildren = rprops.HasChildren;
-                itemProperties.LeftName = rprops.Name ;
-                itemProperties.LeftParentId = rprops.ParentId;
-                itemProperties.LeftPath = rprops.Path;
-                itemProperties.LeftTemplateId = rprops.TemplateId;
+                ItemProperties leftProperties = leftItemProperties[item.Id];
+                itemProperties.LeftCrc = leftProperties.ItemCrc;
+                itemProperties.LeftHasChildren = leftProperties.HasChildren;
+                itemProperties.LeftName = leftProperties.Name ;
+                itemProperties.LeftParentId = leftProperties.ParentId;
+                itemProperties.LeftPath = leftProperties.Path;
+                itemProperties.LeftTemplateId = leftProperties.TemplateId;
             }
             if (item.CompareState != ItemCompareState.RightMissing && item.CompareState != ItemCompareState.RightDisconnected && rightItemProperties.ContainsKey(item.Id))
             {
-                ItemProperties rprops = rightItemProperties[item.Id];
-                itemProperties.RightCrc = rprops.ItemCrc;
-                itemProperties.RightHasChildren = rprops.HasChildren;
-                itemProperties.RightName = rprops.Name;
-                itemProperties.RightParentId = rprops.ParentId;
-                itemProperties.RightPath = rprops.Path;
-                itemProperties.RightTemplateId = rprops.TemplateId;
+                ItemProperties rightProperties = rightItemProperties[item.Id];
+                itemProperties.RightCrc = rightProperties.ItemCrc;
+                itemProperties.RightHasChildren = rightProperties.HasChildren;
+                itemProperties.RightName = rightProperties.Name;
+                itemProperties.RightParentId = rightProperties.ParentId;
+                itemProperties.RightPath = rightProperties.Path;
+                itemProperties.RightTemplateId = rightProperties.TemplateId;
             }
 
             if (side == Side.Left)

@@ -210,10 +210,9 @@ namespace SollaRo.Razl.Controllers
                                 throw;
                             }
 
-                            var operation1 = operation;
                             _threadDispatcher.ViewDispatch(() =>
                             {
-                                _model.Operations.Remove(operation1);
+                                _model.Operations.Remove(operation);
 
                                 UpdateItemsInOperationList();
 

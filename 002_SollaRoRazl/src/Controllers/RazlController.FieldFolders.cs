@@ -25,12 +25,12 @@ namespace SollaRo.Razl.Controllers
 	{
 		private void PopulateLanguageFolders(SitecoreItemPairView item, IDictionary<string, Dictionary<Guid, SitecoreFieldPairView>> fieldMatchers, IDictionary<string, SitecoreFieldFolderView> fieldFolderMatcher, SitecoreFieldFolderView fieldsFolder, IEnumerable<FieldInfoVersioned> versions, IEnumerable<FieldLanguageInfo> unversioned, Side side, bool ignoreBlobs)
 		{
-			var languageInfos = versions.Select(x => x.Languages.Select(y => new LanguageInfo() { LanguageId = y.Name, LanguageDisplayName = y.DisplayName })).SelectMany(x => x);
-			var languageInfos2 = unversioned.Select(x => new LanguageInfo() { LanguageId = x.Name, LanguageDisplayName = x.DisplayName });
+			var versionedLanguageInfos = versions.Select(x => x.Languages.Select(y => new LanguageInfo() { LanguageId = y.Name, LanguageDisplayName = y.DisplayName })).SelectMany(x => x);
+			var unversionedLanguageInfos = unversioned.Select(x => new LanguageInfo() { LanguageId = x.Name, LanguageDisplayName = x.DisplayName });
 
 			// Languages from every version and from the unversioned data are merged, so each
 			// language gets one folder even when it only has unversioned fields.
-			foreach (LanguageInfo currentLanguage in languageInfos.Concat(languageInfos2).Distinct(new LanguageInfoComparer()))
+			foreach (LanguageInfo currentLanguage in versionedLanguageInfos.Concat(unversionedLanguageInfos).Distinct(new LanguageInfoComparer()))
 			{
 				SitecoreVersionedFieldFolderView languageFolder;
 				if (fieldFolderMatcher.ContainsKey(currentLanguage.LanguageId))

@@ -165,25 +165,25 @@ namespace SollaRo.Razl.Controllers
       // engine and reconfigures the file logger with the saved folder.
       Properties.Settings.Default.SettingsSaving += (sender, args) =>
       {
-        Properties.Settings settings2 = sender as Properties.Settings;
-        if (settings2 != null)
+        Properties.Settings savingSettings = sender as Properties.Settings;
+        if (savingSettings != null)
         {
-          settings2.Razl.CompareIgnoreFields = (from f in settings2.Razl.CompareIgnoreFields
+          savingSettings.Razl.CompareIgnoreFields = (from f in savingSettings.Razl.CompareIgnoreFields
                                                 select f).Distinct().ToList();
-          settings2.Razl.CompareIgnoreLanguages = (from f in settings2.Razl.CompareIgnoreLanguages
+          savingSettings.Razl.CompareIgnoreLanguages = (from f in savingSettings.Razl.CompareIgnoreLanguages
                                                    select f).Distinct().ToList();
           _compareEngine.FieldsToIgnore = Properties.Settings.Default.Razl.CompareIgnoreFields;
           _compareEngine.LanguagesToIgnore = Properties.Settings.Default.Razl.CompareIgnoreLanguages;
 
-          if (!string.IsNullOrEmpty(settings2.Razl.LoggingSettings.LogFolder))
+          if (!string.IsNullOrEmpty(savingSettings.Razl.LoggingSettings.LogFolder))
           {
             // The stored log folder always ends with a backslash after a save.
-            if (!settings2.Razl.LoggingSettings.LogFolder.EndsWith("\\"))
+            if (!savingSettings.Razl.LoggingSettings.LogFolder.EndsWith("\\"))
             {
-              settings2.Razl.LoggingSettings.LogFolder += "\\";
+              savingSettings.Razl.LoggingSettings.LogFolder += "\\";
             }
           }
-          Utility.ConfigureFileLogger(settings2.Razl.LoggingSettings.LogFolder, settings2.Razl.LoggingSettings.CreateNewLogAtStart);
+          Utility.ConfigureFileLogger(savingSettings.Razl.LoggingSettings.LogFolder, savingSettings.Razl.LoggingSettings.CreateNewLogAtStart);
         }
       };
 

@@ -207,29 +207,29 @@ namespace SollaRo.Razl.Windows {
         private void CalculateIndent(ISplittableTreeItem item, int level, double indent, double treeCenter,
             double buttonWidth)
         {
-            // With centre 500, indent 19 and button 46: level 0 gives width1 458, width2 477,
-            // width3 0; level 2 gives 420, 477 and 38. The level indent plus width1 always equals
+            // With centre 500, indent 19 and button 46: level 0 gives leftWidth 458, rightWidth 477,
+            // rightMargin 0; level 2 gives 420, 477 and 38. The level indent plus leftWidth always equals
             // centre minus 23, so the left column ends at the same x on every level.
             double levelIndent = indent * (level + 1); // +1 to save room for the expander button
 
-            double width1 = treeCenter - (buttonWidth / 2) - levelIndent;
-            double width2 = treeCenter - (buttonWidth / 2);
-            double width3 = indent * level;
+            double leftWidth = treeCenter - (buttonWidth / 2) - levelIndent;
+            double rightWidth = treeCenter - (buttonWidth / 2);
+            double rightMargin = indent * level;
 
             if (item is SitecoreFieldPairView)
                 // offset the width of the field values to handle alignment with folder icon
             {
-                width1 -= 8.75;
-                width2 -= 6.25;
+                leftWidth -= 8.75;
+                rightWidth -= 6.25;
             }
 
             // Deep nesting or a narrow column can push the left width below zero, so it is clamped
             // to 0.
-            item.LeftColumnWidth = width1 < 0 ? 0 : width1;
-            item.RightColumnWidth = width2;
+            item.LeftColumnWidth = leftWidth < 0 ? 0 : leftWidth;
+            item.RightColumnWidth = rightWidth;
             // This is a Thickness string of the form left,top,right,bottom. indent times level is
             // a whole number, so no culture decimal separator appears.
-            item.RightColumnMargin = string.Format("{0},0,0,0", width3);
+            item.RightColumnMargin = string.Format("{0},0,0,0", rightMargin);
 
             // Collapsed subtrees are skipped. Expanding one triggers another layout pass, which
             // sizes its children.

@@ -210,8 +210,8 @@ namespace SollaRo.Razl.CommandLine.OperationRunners
                     throw new ConsoleSafeException("CopyVersion may only have a version number or folder type, but not both");
                 }
 
-                int temp2;
-                if (!int.TryParse(operation["versionNum"].Value, out temp2))
+                int versionNum;
+                if (!int.TryParse(operation["versionNum"].Value, out versionNum))
                 {
                     throw new ConsoleSafeException("CopyVersion version number is invalid");
                 }

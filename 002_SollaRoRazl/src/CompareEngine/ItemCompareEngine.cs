@@ -177,7 +177,7 @@ namespace SollaRo.Razl.CompareEngine
 						// A handler per request records whether a cancel arrived while this
 						// compare ran; if one did, every request still queued is dropped,
 						// including those queued by other callers.
-						EventHandler h = (EventHandler)((sender,args) => {isCancelled = true;});
+						EventHandler h = (sender,args) => {isCancelled = true;};
 						this._cancelled += h;
 
 						this.DoSitecoreItemCompare(r.Item,r.IgnoreBlobs,r.IgnoreLightningSetting);
@@ -239,7 +239,7 @@ namespace SollaRo.Razl.CompareEngine
 					ItemDetails leftItemDetails = null;
 
 					bool isCancelled = false;
-					EventHandler h = (EventHandler)((sender, args) => { isCancelled = true; });
+					EventHandler h = (sender, args) => { isCancelled = true; };
 					this._cancelled += h;
 					// A side with no database keeps null details and is reported as missing.
 					if (!isCancelled && !String.IsNullOrEmpty(item.LeftDatabase))

@@ -53,7 +53,7 @@ namespace SollaRo.Razl.Controllers
                                     {
                                         if (itemToOpen.Items != null)
                                         {
-                                            var x = itemToOpen.Items.Any();
+                                            itemToOpen.Items.Any();
                                         }
                                     }, DispatcherPriority.ApplicationIdle);
 

@@ -10,7 +10,7 @@ using SollaRo.Razl.Support;
 using SollaRo.Razl.ViewModel;
 using SollaRo.RazlClient;
 using SollaRo.RazlClient.Services;
-using EnvUtility = SollaRo.Razl.Support.Utility;
+using Utility = SollaRo.Razl.Support.Utility;
 
 namespace SollaRo.Razl.Operations
 {
@@ -177,7 +177,7 @@ namespace SollaRo.Razl.Operations
 					}
 					catch (WebException)
 					{
-						EnvUtility.Log.Error("Blog copy cancelled - blob move incomplete.");
+						Utility.Log.Error("Blog copy cancelled - blob move incomplete.");
 					}
 					return;
 				}

@@ -69,8 +69,7 @@ namespace SollaRo.Razl.Support
     [OverloadResolutionPriority(1)]
     protected bool SetManagedValue<T>(string propertyName, T value)
     {
-      var thisObj = this;
-      var oldValue = thisObj.GetManagedValue<T>(propertyName);
+      var oldValue = GetManagedValue<T>(propertyName);
 
       // Two nulls count as equal, so no events are raised.
       if (oldValue == null && value == null)

@@ -16,8 +16,8 @@ namespace SollaRo.Razl.Support
       var type = GetType();
 
       // Check the cache first to see if we have dependency information for this type
-      var depend_map = Utility.GetDependencyMappings(type);
-      if (depend_map == null)
+      var dependencyMappings = Utility.GetDependencyMappings(type);
+      if (dependencyMappings == null)
         Utility.CacheDependencyMappings(type, Utility.MapDependencies(type));
     }
 
@@ -52,10 +52,10 @@ namespace SollaRo.Razl.Support
 
           for (int i = 0; i < properties.Count; ++i)
           {
-            var property_name = properties[i];
+            var dependentPropertyName = properties[i];
             // Skipped because the base call has already raised this property.
-            if (property_name != propertyName)
-              OnPropertyChanged(property_name);
+            if (dependentPropertyName != propertyName)
+              OnPropertyChanged(dependentPropertyName);
           }
         }
       }

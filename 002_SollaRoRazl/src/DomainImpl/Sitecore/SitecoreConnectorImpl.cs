@@ -562,16 +562,16 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 				zip.AddFile(Path.Combine(myLocation, SERVICE_NAME), @"files/_CMP");
 
 				// Create the web config file
-				using (var sw = new MemoryStream())
-				using (var writer = new StreamWriter(sw))
+				using (var stream = new MemoryStream())
+				using (var writer = new StreamWriter(stream))
 				{
 					// The writer is flushed and the stream rewound before AddEntry, because the
 					// zip reads the entry from the stream's current position when it is saved.
 					CreateConnectorConfig(writer);
 
 					writer.Flush();
-					sw.Seek(0, SeekOrigin.Begin);
-					zip.AddEntry(@"files/_CMP/web.config", sw);
+					stream.Seek(0, SeekOrigin.Begin);
+					zip.AddEntry(@"files/_CMP/web.config", stream);
 					zip.Save();
 				}
 			}
@@ -581,14 +581,14 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 				zip.RemoveEntry(@"properties/files/bin/SollaRo.Razl.Service.dll");
 				zip.RemoveEntry(@"properties/files/_CMP/RazlService.asmx");
 
-				using (var sw = new MemoryStream())
-				using (var writer = new StreamWriter(sw))
+				using (var stream = new MemoryStream())
+				using (var writer = new StreamWriter(stream))
 				{
 					CreateDeactivateConnectorConfig(writer);
 
 					writer.Flush();
-					sw.Seek(0, SeekOrigin.Begin);
-					zip.AddEntry(@"files/_CMP/web.config", sw);
+					stream.Seek(0, SeekOrigin.Begin);
+					zip.AddEntry(@"files/_CMP/web.config", stream);
 					zip.Save();
 				}
 			}

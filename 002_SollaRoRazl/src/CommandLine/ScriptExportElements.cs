@@ -45,7 +45,7 @@ namespace SollaRo.Razl.CommandLine
 			Action<string, object> add = (parameter, value) =>
 			{
 				if (value != null)
-					element.Add(new XElement("parameter", new XAttribute("name", parameter), value is IEnumerable<string> values ? (object)values.Select(v => new XElement("value", v)) : value.ToString()));
+					element.Add(new XElement("parameter", new XAttribute("name", parameter), value is IEnumerable<string> values ? values.Select(v => new XElement("value", v)) : value.ToString()));
 			};
 
 			add("itemId", operation.ItemId);
@@ -67,7 +67,7 @@ namespace SollaRo.Razl.CommandLine
 				case CopyVersion copyVersion:
 					add("languageId", copyVersion.LanguageId);
 					add("versionNum", copyVersion.VersionNum);
-					add("folderType", copyVersion.VersionNum.HasValue ? null : (object)copyVersion.FolderType);
+					add("folderType", copyVersion.VersionNum.HasValue ? null : copyVersion.FolderType);
 					add("removeVersion", copyVersion.RemoveVersion);
 					add("targetVersionNum", copyVersion.TargetVersionNum);
 					add("targetLanguageId", copyVersion.TargetLanguageId);

@@ -196,7 +196,7 @@ namespace SollaRo.Razl.Controllers
 				saveDlg.FileName = Utility.GetPackageName(Model.Name);
 				saveDlg.CheckPathExists = true;
 
-				if ((DialogResult)saveDlg.ShowDialog() == DialogResult.OK)
+				if (saveDlg.ShowDialog() == DialogResult.OK)
 				{
 					ISitecoreConnector connector = new SitecoreConnectorImpl(_cancelManager, _dispatcher);
 					// URL and webroot are passed empty because only the access key and read-only
@@ -222,7 +222,7 @@ namespace SollaRo.Razl.Controllers
 				selectFolderDlg.SelectedPath = Model.WebRootPath;
 				selectFolderDlg.ShowNewFolderButton = false;
 
-				if ((DialogResult)selectFolderDlg.ShowDialog() == DialogResult.OK)
+				if (selectFolderDlg.ShowDialog() == DialogResult.OK)
 					Model.WebRootPath = selectFolderDlg.SelectedPath;
 			}
 			catch (Exception ex)

@@ -103,7 +103,7 @@ namespace SollaRo.Razl.Controllers
                                 return;
                             }
 
-                            OpenItems(itemsToOpen.Skip(1), (ICollection<ISplittableTreeItem>)itemToOpen.Items, itemIdToSelect, itemToOpenOwner,
+                            OpenItems(itemsToOpen.Skip(1), itemToOpen.Items, itemIdToSelect, itemToOpenOwner,
                                       itemSelectedCallback);
                         }
                     }

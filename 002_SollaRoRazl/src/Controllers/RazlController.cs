@@ -621,7 +621,7 @@ namespace SollaRo.Razl.Controllers
                   DateTime.Now.AddDays(1),
                   _model.ChangeDetails,
                   Side.Left,
-                  latestHistoryItem != null ? latestHistoryItem.Date.AddMilliseconds(50) : (DateTime?)null,
+                  latestHistoryItem != null ? latestHistoryItem.Date.AddMilliseconds(50) : null,
                   true);
               }
               else if (Model.RazlView == RazlViews.HistoryRight)
@@ -631,7 +631,7 @@ namespace SollaRo.Razl.Controllers
                   DateTime.Now.AddDays(1),
                   _model.ChangeDetails,
                   Side.Right,
-                  latestHistoryItem != null ? latestHistoryItem.Date.AddMilliseconds(50) : (DateTime?)null,
+                  latestHistoryItem != null ? latestHistoryItem.Date.AddMilliseconds(50) : null,
                   true);
               }
             }

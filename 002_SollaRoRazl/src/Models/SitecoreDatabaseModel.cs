@@ -43,10 +43,9 @@ namespace SollaRo.Razl.Models
                                     // Create a request for the URL.
                                     var request = (HttpWebRequest)WebRequest.Create(iconUrl);
 
-                                    var webRequest = request as HttpWebRequest;
                                     var image = new BitmapImage();
                                     // Read whole at EndInit, so the response can be closed.
-                                    using (var response = webRequest.GetResponse())
+                                    using (var response = request.GetResponse())
                                     {
                                         image.BeginInit();
                                         image.CacheOption = BitmapCacheOption.OnLoad;

@@ -208,7 +208,7 @@ namespace SollaRo.Razl.Support
       var result = MessageBoxResult.OK;
       if (Application.Current != null)
       {
-        Application.Current.Dispatcher.Invoke((Action)delegate
+        Application.Current.Dispatcher.Invoke(delegate
         {
           result = MessageBox.Show(Application.Current.MainWindow, message, Strings.Razl, buttons, icon);
         });

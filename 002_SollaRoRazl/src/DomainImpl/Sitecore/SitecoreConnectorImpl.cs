@@ -333,7 +333,7 @@ namespace SollaRo.Razl.DomainImpl.Sitecore
 			string itemsXml = null;
 			
 			var result = CallServiceAsync(
-				s => s.BeginGetHistory(_accessGuid, database, Properties.Settings.Default.Razl.HistoryEnginePeriod, from.ToUniversalTime(), to.HasValue ? to.Value.ToUniversalTime() : (DateTime?) null, null, null),
+				s => s.BeginGetHistory(_accessGuid, database, Properties.Settings.Default.Razl.HistoryEnginePeriod, from.ToUniversalTime(), to.HasValue ? to.Value.ToUniversalTime() : null, null, null),
 				(s, r) => itemsXml = s.EndGetHistory(r));
 
 			if (result)
